@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BelnoFen.Game.Utility.WorldCell
+{
+    public class WorldGroupeUniqueObject : MonoBehaviour
+    {
+
+    }
+}

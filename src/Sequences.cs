@@ -1,0 +1,25 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class Sequences : MonoBehaviour
+{
+    public Transform target;
+
+    void Start()
+    {
+        // Create a sequence
+        Sequence seq = DOTween.Sequence();
+
+        // Insert a movement tween,
+        // then join a rotation tween to it,
+        // then append a scale tween
+        seq.Append(target.DOMoveY(2, 1));
+        seq.Join(target.DORotate(new Vector3(0, 135, 0), 1));
+        seq.Append(target.DOScaleY(0.2f, 1));
+
+        // Insert a movement tween (synchronously to what there is right now in seq)
+        seq.Insert(0, target.DOMoveX(4, seq.Duration()).SetRelative());
+
+        seq.SetLoops(4, LoopType.Yoyo);
+    }
+}

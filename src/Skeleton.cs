@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class Skeleton : MonoBehaviour
+{
+    private AnimalAnimator aa;
+    public GameObject bones;
+
+    void Start()
+    {
+        aa = transform.GetComponent<AnimalAnimator>();
+    }
+
+    void OnDisable()
+    {
+        if (aa != null && aa.animState == AnimalAnimator.AnimState.DIE)
+        {
+            GameObject ragdoll = Instantiate(bones, transform.position, transform.rotation) as GameObject;
+            ragdoll.SetActive(true);
+
+            if (transform.name == "SkeletonTwo")
+            {
+                ragdoll.transform.FindChild("Sword2").gameObject.SetActive(true);
+                ragdoll.transform.FindChild("Sword1").gameObject.SetActive(false);
+                ragdoll.transform.FindChild("Shield").gameObject.SetActive(false);
+            }
+
+            Destroy(ragdoll, 3.0f);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SplashScreen : MonoBehaviour
+{
+    public int delay = 3;
+    public string LoadScene = string.Empty;
+
+    void Start()
+    {
+        Load();
+    }
+
+    void Load()
+    {
+        // LoadScene must name a scene included in the build.
+        SceneManager.LoadScene(LoadScene);
+       
+    }
+}

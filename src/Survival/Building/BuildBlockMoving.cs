@@ -1,0 +1,14 @@
+namespace Survival.Building
+{
+    using UnityEngine;
+
+    public class BuildBlockMoving : MonoBehaviour
+    {
+        public BuildBlock buildBlock;
+
+        void FixedUpdate()
+        {
+            buildBlock.ChecksCanBuild();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SurvivalClient.EditorHelper
+{
+    public class UniqueIdGroupResources : MonoBehaviour
+    {
+        public int Type;
+    }
+}

@@ -1,0 +1,6 @@
+public class SystemEvents : GameEvent { }
+
+/// <summary>
+/// LocalizationStaticText listens for this to re-read its text.
+/// </summary>
+public class EventSetLang : SystemEvents { }

@@ -1,0 +1,5 @@
+public class UnderLakeWater : UnderWater {
+
+	public override void InWater () {
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace WelneTo.Helper
+{
+    public class SwapAndCorrectPrefab : MonoBehaviour
+    {
+        public GameObject newTemplate;
+        public GameObject oldTemplate;
+
+        [ContextMenu("Swap")]
+        public void Swap()
+        {
+            Vector3 delta = oldTemplate.transform.position - newTemplate.transform.position;
+
+            int count = transform.childCount;
+            for (int i = count - 1; i >= 0; i--)
+            {
+                Transform newObj = transform.GetChild(i);
+                GameObject obj = (GameObject)GameObject.Instantiate(newTemplate);
+                obj.transform.parent = newObj.transform.parent;
+                obj.transform.localScale = newObj.transform.localScale;
+                obj.transform.position = newObj.transform.position - delta;
+                obj.transform.rotation = newObj.transform.rotation;
+            }
+        }
+    }
+}
