@@ -1,6 +1,5 @@
 using UnityEngine.Purchasing;
 using GameAnalyticsSDK;
-using GameAnalyticsSDK.Utilities;
 
 /// <summary>
 /// Most events are logged twice, through MyAppMetrica and through GameAnalytics.

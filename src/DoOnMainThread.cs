@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Core.Components.Sound;
-using DoozyUI;
 using UnityEngine;
 
 public class DoOnMainThread : MonoBehaviour {

@@ -163,7 +163,7 @@ public class MyPlayer
 
     public void AddItem(int itemId, int itemCount, bool ignoreProgress = false)
     {
-        if (ignoreProgress)
+        if (!ignoreProgress)
             quests.AddProgress("item", itemId, itemCount);
 
         List<PlayerItemsTemplate> list = items.GetItemsTemplateId(itemId);
@@ -392,7 +392,7 @@ public class MyPlayer
 
     public void DropNotEqip()
     {
-        if (items.Items.Count <= 0)
+        if (this.items.Items.Count <= 0)
             return;
 
         List<SavePlayerItems> items = PlayerItemsColection.ItemFoSave(this.items.GetItemsUneqip());
@@ -839,6 +839,7 @@ public class MyPlayer
         save.Builds = Builds;
 
         save.DaysCount = daysCount;
+        save.isFirst = isFirst;
 
         save.diePosition = (SerializableVector3)diePosition;
         save.bedPosition = (SerializableVector3)bedPosition;
@@ -915,6 +916,7 @@ public class MyPlayer
         Builds = save.Builds;
 
         daysCount = save.DaysCount;
+        isFirst = save.isFirst;
         bag.size = save.BagSize;
 
         fastItems = save.fastItems;

@@ -138,6 +138,7 @@ public class PanelInteraction : MonoBehaviour, IPointerDownHandler
         }
         else
         {
+            ClearSelectObject();
             selectObject = hit.transform;
             CheckAll();
         }

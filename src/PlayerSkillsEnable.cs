@@ -37,7 +37,7 @@ public class PlayerSkillsEnable : MonoBehaviour
     {
         var i = (int)res.skill;
 
-        if (i < charge.Length)
+        if (i < particles.Length)
         {
             particles[i].Play();
         }

@@ -34,7 +34,7 @@ public class SpawnChestController : SpawnController
     public override void Load()
     {
         base.Load();
-        var despawn = MyPlayer.instance.resources.GetDespawed();
+        var despawn = MyPlayer.instance.chests.GetDespawed();
         foreach (ResourceDespawed res in despawn)
         {
             HideStatickObject(res.id);
@@ -43,7 +43,7 @@ public class SpawnChestController : SpawnController
 
     public override void ShowDespawed()
     {
-        var despawn = MyPlayer.instance.resources.GetDespawed();
+        var despawn = MyPlayer.instance.chests.GetDespawed();
         foreach (ResourceDespawed res in despawn)
         {
             ShowStatickObject(res.id);

@@ -1,15 +1,6 @@
 using System.Collections.Generic;
-using Core.Animals;
-using Core.Components.DropScince;
-using Core.Components.Ground;
-using Core.Components.ItemInteract;
-using Core.Components.StorageItems;
-using Core.Creatures;
-using Core.Interact;
 using DG.Tweening;
-using Core.Quests;
 using Survival.Building;
-using Survival.Skills;
 using UnityEngine;
 using UnityEngine.Purchasing;
 

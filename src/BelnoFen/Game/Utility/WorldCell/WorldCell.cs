@@ -1,12 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using BelnoFen.Engine;
-using BelnoFen.Resources;
-using BelnoFen.Bundle;
-using BelnoFen.Shaders;
 using BelnoFen.Utility;
-using BelnoFen.Helper;
 
 namespace BelnoFen.Game.Utility.WorldCell
 {

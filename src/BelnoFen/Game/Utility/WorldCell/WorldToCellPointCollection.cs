@@ -4,7 +4,6 @@ using UnityEngine;
 using System.IO;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Game;
 
 
 namespace BelnoFen.Game.Utility.WorldCell

@@ -124,7 +124,7 @@ namespace Survival.Interface.Game.Craft {
 			while(MyPlayer.instance.items.CheckCraft (selectRecipe, multiply)) {
 				multiply++;
 			}
-			if (multiply > 2)
+			if (multiply > 1)
 				multiply--;
 			
 			UpdateMultiply ();

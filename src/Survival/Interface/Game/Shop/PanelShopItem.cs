@@ -1,4 +1,3 @@
-using South;
 using UnityEngine;
 using UnityEngine.UI;
 

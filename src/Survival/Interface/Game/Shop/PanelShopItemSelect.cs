@@ -1,4 +1,3 @@
-using South;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

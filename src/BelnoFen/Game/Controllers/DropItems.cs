@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace BelnoFen.Game.Controllers
+{
+    public class DropItems : MonoBehaviour
+    {
+    }
+}

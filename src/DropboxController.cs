@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DropboxController : MonoBehaviour
+{
+    public int id;
+}

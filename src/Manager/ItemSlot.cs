@@ -1,0 +1,12 @@
+namespace Manager
+{
+    public enum ItemSlot
+    {
+        RightArm,
+        LeftArm,
+        Head,
+        Body,
+        HightLeg,
+        BottomLeg
+    }
+}

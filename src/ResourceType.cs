@@ -1,0 +1,5 @@
+public enum ResourceType
+{
+    GATHER_RESOURCE,
+    ATTACK_RESOURCE
+}

@@ -1,0 +1,5 @@
+public class ResourcesTemplate
+{
+    public string tag;
+    public ResourcesAction Action;
+}

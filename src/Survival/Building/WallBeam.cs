@@ -1,0 +1,11 @@
+namespace Survival.Building
+{
+    using UnityEngine;
+
+    public class WallBeam : MonoBehaviour
+    {
+        public void UpdateBeam()
+        {
+        }
+    }
+}

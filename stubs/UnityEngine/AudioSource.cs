@@ -1,0 +1,76 @@
+// Stand-in for UnityEngine.AudioSource: plays silently, counting down the clip's length.
+namespace UnityEngine
+{
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool mute;
+        public bool loop;
+        public bool playOnAwake = true;
+        private float left;
+        private bool paused;
+
+        public bool isPlaying
+        {
+            get { return !paused && left > 0f; }
+        }
+
+        public void Play()
+        {
+            PlayDelayed(0f);
+        }
+
+        public void PlayDelayed(float delay)
+        {
+            paused = false;
+            left = clip == null ? 0f : loop ? float.PositiveInfinity : delay + clip.length;
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            PlayOneShot(clip, 1f);
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip != null)
+            {
+                left = Mathf.Max(left, clip.length);
+            }
+        }
+
+        public void Stop()
+        {
+            left = 0f;
+            paused = false;
+        }
+
+        public void Pause()
+        {
+            paused = true;
+        }
+
+        public void UnPause()
+        {
+            paused = false;
+        }
+
+        private void OnEnable()
+        {
+            if (playOnAwake)
+            {
+                Play();
+            }
+        }
+
+        private void Update()
+        {
+            if (!paused)
+            {
+                left -= Time.deltaTime;
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.Events: UnityEvent<T> with listeners added in code (the scenes' wiring).
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent<T0>
+    {
+        UnityAction<T0> calls;
+
+        public void AddListener(UnityAction<T0> call) { calls += call; }
+        public void RemoveListener(UnityAction<T0> call) { calls -= call; }
+        public void Invoke(T0 arg0) { if (calls != null) calls(arg0); }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for UnityEngine.GUI, GUIStyle, GUIStyleState and TextAnchor: immediate-mode GUI that draws nothing.
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        UpperLeft,
+        UpperCenter,
+        UpperRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        LowerLeft,
+        LowerCenter,
+        LowerRight
+    }
+
+    public sealed class GUIStyleState
+    {
+        public Color textColor { get; set; }
+    }
+
+    public sealed class GUIStyle
+    {
+        public TextAnchor alignment { get; set; }
+        public int fontSize { get; set; }
+        public GUIStyleState normal { get; set; } = new GUIStyleState();
+    }
+
+    public class GUI
+    {
+        public static void Label(Rect position, string text, GUIStyle style)
+        {
+        }
+    }
+}
