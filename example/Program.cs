@@ -9,8 +9,8 @@ public static class Program
     public static void Main(string[] args)
     {
         string root = AppContext.BaseDirectory;
-        EngineHost.PersistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "savedata");
-        MarketSettings.ServerURL = new Uri(Path.Combine(root, "promo-server") + "/").AbsoluteUri;
+        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "survival-example");
+        EngineHost.MapUrl(MarketSettings.ServerURL, Path.Combine(root, "promo-server"));
         EngineHost.MapUrl("https://api.vk.com/method/", Path.Combine(root, "promo-server", "vk"));
         Scenes.Register();
         if (args.Length > 0 && args[0] == "--write-island")
@@ -21,7 +21,7 @@ public static class Program
         SceneManager.LoadScene("SceneLoader");
         EngineHost.Run(args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 5f);
         var menu = UnityEngine.Object.FindObjectOfType<Survival.Interface.Menu.PanelMenu>();
-        Console.WriteLine("Scene " + Scenes.Active + ", menu shown " + (menu != null && menu.gameObject.activeInHierarchy) + ", in menu " + MyPlayer.instance.inMenu + ", errors " + EngineHost.ErrorCount);
         EngineHost.Quit();
+        Console.WriteLine("Scene " + Scenes.Active + ", menu shown " + (menu != null) + ", errors " + EngineHost.ErrorCount);
     }
 }

@@ -30,6 +30,7 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     public static string Active;
+    static bool prefabs;
     static readonly List<Component> made = new List<Component>();
 
     public static void Register()
@@ -37,7 +38,11 @@ public static partial class Scenes
         EngineHost.RegisterScene("SceneLoader", SceneLoader);
         EngineHost.RegisterScene("Game", Game);
         EngineHost.RegisterScene("Island", Island);
-        Prefabs();
+        if (!prefabs)
+        {
+            prefabs = true;
+            Prefabs();
+        }
     }
 
     public static void SceneLoader()
@@ -64,9 +69,15 @@ public static partial class Scenes
                 s.LoadPart = true;
             }
         }
+        var music = Get<MusicController>();
+        music.musics = new List<MusicEnterval>();
+        for (int i = 0; i < 2; i++)
+        {
+            music.musics.Add(new MusicEnterval { clip = Add<MyMusic>(Go("Music" + i, music.transform)), start = 6 + 12 * i, interval = 12 });
+        }
         var weather = new GameObject("Weather");
         Add<TOD_Weather>(weather);
-        Add<WeatherUpdateer>(weather);
+        Add<WeatherUpdateer>(weather).enabled = false;
 
         var player = new GameObject("Player");
         player.tag = "Player";
@@ -79,10 +90,8 @@ public static partial class Scenes
             Add(t, player);
         }
         var ucp = player.GetComponent<UserControlPerson>();
-        ucp.modelFirst = new GameObject("ModelFirst");
-        ucp.modelThird = new GameObject("ModelThird");
-        ucp.modelFirst.transform.SetParent(player.transform);
-        ucp.modelThird.transform.SetParent(player.transform);
+        ucp.modelFirst = Go("ModelFirst", player.transform);
+        ucp.modelThird = Go("ModelThird", player.transform);
         ucp.AnimatorFirst = ucp.modelFirst.AddComponent<Animator>();
         ucp.AnimatorThird = ucp.modelThird.AddComponent<Animator>();
         var skillsFx = player.GetComponent<PlayerSkillsEnable>();
@@ -107,11 +116,12 @@ public static partial class Scenes
         Add<CameraController>(cam);
         Go("CameraSky", cam.transform).AddComponent<Camera>();
 
+        Get<WorldToCellLoad>()._TargetPoint = player.transform;
         var rain = Add<RainController>(new GameObject("Rain"));
         Go("RainParticles", rain.transform).AddComponent<ParticleSystem>();
         rain.Player = player.transform;
-        Water<UnderSeaWater>("Sea", new Vector3(0f, -50f, 0f), 10000f);
-        Water<UnderLakeWater>("Lake", GetSpawnPoint.GetPoint() + new Vector3(60f, -6f, 60f), 20f);
+        Water<UnderSeaWater>("Sea", new Vector3(0f, -60f, 0f), 10000f);
+        Water<UnderLakeWater>("Lake", new Vector3(60f, -6f, 60f), 20f);
         Add<WaterCircle>(new GameObject("WaterCircle")).gameObject.AddComponent<ParticleSystem>();
         Thing<AltarController>("AltarFireboll", "AltarController", new Vector3(-20f, 0f, 30f)).skill = SkillsEnum.Fireboll;
         Thing<AltarController>("AltarMap", "AltarController", new Vector3(25f, 0f, 35f)).skill = SkillsEnum.OpenMap;
@@ -135,7 +145,6 @@ public static partial class Scenes
             Ui("Lock", b.transform);
         }
         skills.FirebollObject = fireball.gameObject;
-        skills.handsF = new Material();
         Add<TargetHP>(Ui("TargetHP", hud));
         var newItem = Add<PanelNewItem>(Ui("PanelNewItem", hud));
         newItem.template = Tpl<PanelNewItemSlotTemplate>("Template", newItem.transform).gameObject;
@@ -160,9 +169,9 @@ public static partial class Scenes
             Slot<PanelNewGameSlot>("Slot" + i, newGame.transform).id = i;
             Slot<PanelLoadSlot>("Slot" + i, load.transform).id = i;
         }
-        Add<PanelOption>(Ui("PanelOption", canvas));
+        var option = Add<PanelOption>(Ui("PanelOption", canvas)).transform;
 
-        var inv = Add<PanelInventory>(Ui("PanelInventory", canvas, false));
+        var inv = Add<PanelInventory>(Ui("PanelInventory", option, false));
         inv.panelContentRectTransform = Grid("Content", inv.transform);
         inv.panelTemplateRectTransform = Tpl<PanelInventoySlotTemplate>("Template", inv.transform);
         inv.itemAddNew = Add<PanelInventortBuyCell>(Ui("BuyCell", inv.panelContentRectTransform)).transform;
@@ -176,7 +185,7 @@ public static partial class Scenes
             (fast.fastInventoryslot[i] = Slot<PanelFastInventorySlot>("Slot" + i, fastHud)).slotId = i;
         }
 
-        var craft = Add<PanelCraft>(Ui("PanelCraft", canvas, false));
+        var craft = Add<PanelCraft>(Ui("PanelCraft", option, false));
         craft.toggleGroup = Toggles(craft.transform, "Instruments", "Weapon", "Clother", "Buildings");
         craft.selectType = "Instruments";
         var recipes = Add<PanelCraftRecipe>(Ui("Recipes", craft.transform));
@@ -189,11 +198,11 @@ public static partial class Scenes
         var ingredients = Add<PanelCraftIngredients>(Ui("Ingredients", craft.transform));
         ingredients.panelTemplateRectTransform = Tpl<PanelCraftIngredientTemplate>("Template", ingredients.transform);
 
-        var build = Add<PanelBuilding>(Ui("PanelBuilding", canvas, false));
+        var build = Add<PanelBuilding>(Ui("PanelBuilding", option, false));
         build.panelTemplateRectTransform = Tpl<PanelBuildingSlotTemplate>("Template", build.transform);
         build.toggleGroup = Toggles(build.transform, "BuildingsWood", "BuildingsStone", "BuildingsInterior", "BuildingsOther");
 
-        var shop = Add<PanelShop>(Ui("PanelShop", canvas, false));
+        var shop = Add<PanelShop>(Ui("PanelShop", option, false));
         shop.toggleGroup = Toggles(shop.transform, "Gold", "Items");
         var gold = Add<PanelShopGold>(Ui("PanelShopGold", shop.transform));
         gold.panelTemplateRectTransform = Tpl<PanelShopSlotTemplate>("Template", gold.transform);
@@ -202,19 +211,23 @@ public static partial class Scenes
         items.toggleGroup = Toggles(items.transform, "Resources", "Instruments", "Weapon", "Clother", "Other");
         Add<PanelShopItemSelect>(Ui("Select", items.transform));
 
-        var settings = Add<PanelSettings>(Ui("PanelSettings", canvas, false));
-        settings.langLocaliz = new[] { Lang("EN"), Lang("RU") };
+        var settings = Add<PanelSettings>(Ui("PanelSettings", option, false));
+        settings.langLocaliz = new[] { Resources.Load<Sprite>("UI/EN"), Resources.Load<Sprite>("UI/RU") };
         settings.imglang = Ui("Lang", settings.transform).AddComponent<Image>();
         settings.imglang.sprite = settings.langLocaliz[0];
 
+        var map = Add<PanelMap>(Ui("PanelMap", option, false));
+        map.RealPlayer = player.transform;
+        Add<MapOpener>(map.gameObject);
+        var quests = Add<PanelQuests>(Ui("PanelQuests", option, false));
+        quests.Template = Slot<QuestTemplate>("Template", quests.transform, false);
+        var tabs = new Component[] { map, inv, craft, build, shop, quests, settings };
+        option.GetComponent<PanelOption>().groups = Array.ConvertAll(tabs, c => c.gameObject);
+        option.GetComponent<PanelOption>().buttons = Arr<Button>(option, "Tab", tabs.Length);
         foreach (var t in new[] { typeof(PanelDie), typeof(PanelAfterResurrect), typeof(PanelShare), typeof(PanelLoot), typeof(PanelSavePosition),
-            typeof(PanelPlayerChest), typeof(PanelRateUs), typeof(PanelMap), typeof(PanelQuests), typeof(PanelAdmin) })
+            typeof(PanelPlayerChest), typeof(PanelRateUs), typeof(PanelAdmin) })
         {
-            var panel = Add(t, Ui(t.Name, canvas, false));
-            if (panel is PanelMap)
-            {
-                Add<MapOpener>(panel.gameObject);
-            }
+            Add(t, Ui(t.Name, canvas, false));
         }
         var push = Add<PushController>(Ui("PushController", canvas));
         push.RewardCount = Arr<Text>(push.transform, "Reward", 7);
@@ -237,6 +250,7 @@ public static partial class Scenes
     static void Begin(string scene)
     {
         Active = scene;
+        Console.WriteLine("Scene " + scene);
         made.Clear();
     }
 
@@ -260,6 +274,11 @@ public static partial class Scenes
         return go;
     }
 
+    static T Get<T>() where T : Component
+    {
+        return (T)made.Find(c => c is T);
+    }
+
     static Component Add(Type t, GameObject go)
     {
         var c = go.AddComponent(t);
@@ -281,9 +300,9 @@ public static partial class Scenes
         return Add<T>(go);
     }
 
-    static void Water<T>(string name, Vector3 pos, float size) where T : Component
+    static void Water<T>(string name, Vector3 offset, float size) where T : Component
     {
-        Thing<T>(name, "Untagged", pos - GetSpawnPoint.GetPoint()).GetComponent<BoxCollider>().size = new Vector3(size, 20f, size);
+        Thing<T>(name, "Untagged", offset).GetComponent<BoxCollider>().size = new Vector3(size, 20f, size);
     }
 
     static T Slot<T>(string name, Transform parent, bool active = true) where T : Component
@@ -327,13 +346,6 @@ public static partial class Scenes
         return all;
     }
 
-    static Sprite Lang(string code)
-    {
-        var s = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), Vector2.zero);
-        s.name = code;
-        return s;
-    }
-
     /// <summary>
     /// Gives the named fields of c fresh objects under parent instead of under c.
     /// </summary>
@@ -364,32 +376,57 @@ public static partial class Scenes
         {
             var t = f.FieldType;
             var v = f.GetValue(c);
-            if (v is UnityEngine.Object o ? o != null : v != null)
+            if (v is UnityEngine.Object o ? o == null : v == null)
             {
-                continue;
-            }
-            if (t == typeof(string))
-            {
-                f.SetValue(c, "");
-            }
-            else if (t.IsArray)
-            {
-                f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
-            }
-            else if (t == typeof(AnimationCurve))
-            {
-                f.SetValue(c, AnimationCurve.Linear(0f, 1f, 1f, 1f));
-            }
-            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                f.SetValue(c, Activator.CreateInstance(t));
-            }
-            else if ((t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && !t.IsAbstract && depth < 3)
-            {
-                bool own = t.Namespace == null || !t.Namespace.StartsWith("UnityEngine");
-                f.SetValue(c, (own ? made.Find(t.IsInstanceOfType) : null) ?? New(t, f.Name, c.transform, depth + 1));
+                v = Value(t.IsArray ? t.GetElementType() : t, f.Name, c.transform, depth);
+                if (t.IsArray)
+                {
+                    var a = Array.CreateInstance(t.GetElementType(), v is UnityEngine.Object ? 1 : 0);
+                    if (a.Length > 0)
+                    {
+                        a.SetValue(v, 0);
+                    }
+                    v = a;
+                }
+                f.SetValue(c, v);
             }
         }
+    }
+
+    static object Value(Type t, string name, Transform parent, int depth)
+    {
+        if (t == typeof(string))
+        {
+            return "";
+        }
+        if (t == typeof(AnimationCurve))
+        {
+            return AnimationCurve.Linear(0f, 1f, 1f, 1f);
+        }
+        if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+        {
+            return Activator.CreateInstance(t);
+        }
+        if (Asset(t))
+        {
+            return Load(t, name);
+        }
+        if ((t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && !t.IsAbstract && depth < 3)
+        {
+            bool own = t.Namespace == null || !t.Namespace.StartsWith("UnityEngine");
+            return (own ? made.Find(t.IsInstanceOfType) : null) ?? New(t, name, parent, depth + 1);
+        }
+        return null;
+    }
+
+    static bool Asset(Type t)
+    {
+        return typeof(UnityEngine.Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject);
+    }
+
+    static object Load(Type t, string name)
+    {
+        return typeof(Resources).GetMethod("Load", 1, new[] { typeof(string) }).MakeGenericMethod(t).Invoke(null, new object[] { name });
     }
 
     static object New(Type t, string name, Transform parent, int depth)

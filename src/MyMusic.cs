@@ -10,6 +10,5 @@ public class MyMusic : MonoBehaviour
     void Start()
     {
         audio.volume = volume * localVolume;
-        audio.Play();
     }
 }

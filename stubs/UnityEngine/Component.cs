@@ -9,6 +9,7 @@ namespace UnityEngine
         internal bool awoken;
         internal bool live;
         internal bool started;
+        internal System.Action[] loop;
 
         public GameObject gameObject
         {

@@ -23,8 +23,7 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            Console.WriteLine(exception);
-            EngineHost.ErrorCount++;
+            EngineLoop.Report(exception);
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color)

@@ -51,6 +51,7 @@ namespace UnityEngine
         public static void Reset()
         {
             EngineLoop.Clear();
+            DG.Tweening.DOTween.EngineReset();
             OpenedUrls.Clear();
             ErrorCount = 0;
         }

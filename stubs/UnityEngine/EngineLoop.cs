@@ -25,6 +25,7 @@ namespace UnityEngine
         internal static bool holding;
         internal static string scene;
         internal static AsyncOperation sceneOperation;
+        private static readonly string[] Loop = { "FixedUpdate", "Update", "OnGUI" };
         private static double fixedTime;
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
@@ -47,19 +48,24 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Call(Component c, string name, params object[] args)
+        private static MethodInfo Method(Type type, string name, int count)
         {
             MethodInfo m;
-            Type type = c.GetType();
-            if (!methods.TryGetValue((type, name, args.Length), out m))
+            if (!methods.TryGetValue((type, name, count), out m))
             {
                 for (Type t = type; m == null && t != typeof(Object); t = t.BaseType)
                 {
                     m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(i => i.Name == name && i.GetParameters().Length == args.Length);
+                        .FirstOrDefault(i => i.Name == name && i.GetParameters().Length == count);
                 }
-                methods[(type, name, args.Length)] = m;
+                methods[(type, name, count)] = m;
             }
+            return m;
+        }
+
+        internal static bool Call(Component c, string name, params object[] args)
+        {
+            MethodInfo m = Method(c.GetType(), name, args.Length);
             if (m != null)
             {
                 Guard(() => m.Invoke(c, args));
@@ -191,7 +197,7 @@ namespace UnityEngine
             routines.RemoveAll(r => r.done);
         }
 
-        private static void Send(string message)
+        private static void Send(int message)
         {
             int count = comps.Count;
             for (int i = 0; i < count; i++)
@@ -199,7 +205,12 @@ namespace UnityEngine
                 Component c = comps[i];
                 if (c.live && c.started && !c.destroyed)
                 {
-                    Call(c, message);
+                    c.loop = c.loop ?? Loop.Select(n => Method(c.GetType(), n, 0))
+                        .Select(m => m == null ? null : (Action)Delegate.CreateDelegate(typeof(Action), c, m)).ToArray();
+                    if (c.loop[message] != null)
+                    {
+                        Guard(c.loop[message]);
+                    }
                 }
             }
         }
@@ -225,12 +236,12 @@ namespace UnityEngine
             {
                 fixedTime -= Time.fixedDeltaTime;
                 Time.inFixed = true;
-                Send("FixedUpdate");
+                Send(0);
                 Guard(Physics.EngineFixedStep);
                 RunRoutines(typeof(WaitForFixedUpdate));
                 Time.inFixed = false;
             }
-            Send("Update");
+            Send(1);
             RunRoutines(null);
             foreach (Pending p in invokes.ToArray())
             {
@@ -243,7 +254,7 @@ namespace UnityEngine
                 }
             }
             Guard(() => DG.Tweening.DOTween.EngineUpdate(Time.deltaTime, Time.unscaledDeltaTime));
-            Send("OnGUI");
+            Send(2);
             RunRoutines(typeof(WaitForEndOfFrame));
             foreach (var d in destroys.ToArray())
             {
@@ -384,6 +395,7 @@ namespace UnityEngine
                 {
                     Component c = (Component)clone;
                     c.awoken = c.live = c.started = false;
+                    c.loop = null;
                     comps.Add(c);
                 }
             }
@@ -507,6 +519,7 @@ namespace UnityEngine
             Time.fixedDeltaTime = Time.Frame;
             Input.now = new Input.Device();
             Input.next = new Input.Device();
+            Input.pointer = Vector3.zero;
         }
     }
 }

@@ -43,13 +43,13 @@ namespace UnityEngine
 
         internal static Device now = new Device();
         internal static Device next = new Device();
+        internal static Vector3 pointer;
 
         internal static void BeginFrame()
         {
-            Vector3 position = next.mousePosition ?? mousePosition;
+            pointer = next.mousePosition ?? pointer;
             now = next;
             next = new Device();
-            now.mousePosition = next.mousePosition = position;
         }
 
         public static bool GetKey(KeyCode key)
@@ -90,7 +90,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition
         {
-            get { return now.mousePosition ?? Vector3.zero; }
+            get { return pointer; }
         }
 
         public static int touchCount

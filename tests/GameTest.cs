@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from a fresh engine, fresh game singletons and its own persistent data folder.
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        EngineHost.Reset();
+        foreach (var (type, field) in new[] { (typeof(MyPlayer), "_instance"), (typeof(MApplication), "_instance"), (typeof(Events), "instanceInternal") })
+        {
+            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "survival-tests", Guid.NewGuid().ToString("N"));
+        Scenes.Register();
+    }
+
+    protected static void LoadGame()
+    {
+        SceneManager.LoadScene("Game");
+        EngineHost.Step(5);
+    }
+}
