@@ -38,6 +38,7 @@ public static partial class Scenes
         EngineHost.RegisterScene("SceneLoader", SceneLoader);
         EngineHost.RegisterScene("Game", Game);
         EngineHost.RegisterScene("Island", Island);
+        RegisterTools();
         if (!prefabs)
         {
             prefabs = true;
@@ -148,8 +149,8 @@ public static partial class Scenes
         Add<TargetHP>(Ui("TargetHP", hud));
         var newItem = Add<PanelNewItem>(Ui("PanelNewItem", hud));
         newItem.template = Tpl<PanelNewItemSlotTemplate>("Template", newItem.transform).gameObject;
-        Add<GiftManager>(Ui("Gift", hud));
-        Add<TargetUI>(Ui("TargetUI", hud));
+        Add<GiftManager>(Ui("Gift", hud, false));
+        Add<TargetUI>(Ui("TargetUI", hud, false));
 
         var menu = Add<PanelMenu>(Ui("PanelMenu", canvas));
         menu.cameraPivot = pivot;
@@ -174,7 +175,8 @@ public static partial class Scenes
         var inv = Add<PanelInventory>(Ui("PanelInventory", option, false));
         inv.panelContentRectTransform = Grid("Content", inv.transform);
         inv.panelTemplateRectTransform = Tpl<PanelInventoySlotTemplate>("Template", inv.transform);
-        inv.itemAddNew = Add<PanelInventortBuyCell>(Ui("BuyCell", inv.panelContentRectTransform)).transform;
+        inv.itemAddNew = Ui("AddCell", inv.panelContentRectTransform).transform;
+        Add<PanelInventortBuyCell>(Ui("BuyCell", inv.transform, false));
         Add<PanelInventoryInfo>(Ui("Info", inv.transform));
         var fast = Add<PanelInventoryFast>(Ui("PanelInventoryFast", inv.transform));
         fast.fastSlots = new PanelInventoryFastSlot[6];
@@ -216,9 +218,7 @@ public static partial class Scenes
         settings.imglang = Ui("Lang", settings.transform).AddComponent<Image>();
         settings.imglang.sprite = settings.langLocaliz[0];
 
-        var map = Add<PanelMap>(Ui("PanelMap", option, false));
-        map.RealPlayer = player.transform;
-        Add<MapOpener>(map.gameObject);
+        var map = Add<MapOpener>(Ui("PanelMap", option, false));
         var quests = Add<PanelQuests>(Ui("PanelQuests", option, false));
         quests.Template = Slot<QuestTemplate>("Template", quests.transform, false);
         var tabs = new Component[] { map, inv, craft, build, shop, quests, settings };
@@ -234,6 +234,7 @@ public static partial class Scenes
         push.DayNumber = Arr<Text>(push.transform, "Day", 7);
         push.Checkmark = Arr<GameObject>(push.transform, "Check", 7);
         push.CurrentDay = Arr<GameObject>(push.transform, "Current", 7);
+        Array.ForEach(push.CurrentDay, d => d.SetActive(false));
 
         var tutorial = Add<TutorialController>(Ui("Tutorial", canvas, false));
         tutorial.Player = player;
@@ -244,6 +245,12 @@ public static partial class Scenes
         hand.AddComponent<Image>();
         tutorial.Hand = Add<HandTween>(hand);
         Place(tutorial, hud, "BtnJump", "BtnRun", "BtnAction", "BtnSwitchCamera", "BtnSettings", "bntbuild", "BtnGift", "btnShareScreen");
+        Loot();
+        Survival();
+        Quests();
+        Shop();
+        World();
+        Building();
         Wire();
     }
 

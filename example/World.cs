@@ -17,6 +17,7 @@ public static partial class Scenes
     static void Prefabs()
     {
         made.Clear();
+        BuildingPrefabs();
         foreach (var name in Statics)
         {
             Prefab("prefab/Static/" + name, "Untagged");
@@ -29,6 +30,7 @@ public static partial class Scenes
         {
             Prefab("prefab/Static/Chest" + i, "LootChest", typeof(LootChest), typeof(Animator));
         }
+        Prefab("prefab/Static/DropBox", "DropboxController", typeof(DropboxController));
         foreach (var name in Animals)
         {
             var go = Prefab("prefab/Animals/" + name, "Animals", typeof(AnimalObject), typeof(AnimalController), typeof(AnimalAnimator),

@@ -2,6 +2,9 @@ using UnityEngine;
 
 public class PanelRateUs : MonoBehaviour
 {
+    public MarketName MarketID = MarketName.google;
+    public string AppId;
+
     public void Init()
     {
         Events.instance.AddListener<EventShowRateUs>(ShowRateUsListener);
@@ -14,7 +17,8 @@ public class PanelRateUs : MonoBehaviour
 
     void ShowRateUsListener(EventShowRateUs arg)
     {
-        Show();
+        if (PlayerPrefs.GetInt("RateUsDone") == 0)
+            Show();
     }
 
     public void Show()
@@ -27,5 +31,16 @@ public class PanelRateUs : MonoBehaviour
     {
         MApplication.instance.pause = false;
         gameObject.SetActive(false);
+    }
+
+    // Bound to the star buttons: four or five stars lead on to the game's store page.
+    public void Rate(int star)
+    {
+        Analytics.RateUs(star);
+        PlayerPrefs.SetInt("RateUsDone", 1);
+        PlayerPrefs.Save();
+        if (star >= 4)
+            Application.OpenURL(MarketSettings.GetMarketPrefix(MarketID) + AppId);
+        Hide();
     }
 }

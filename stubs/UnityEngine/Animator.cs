@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator: parameters by name, and the clip events the host registers, sent after their delay.
+// Stand-in for UnityEngine.Animator: parameters by name, and the clip events the host registers, sent after their delay and each loop after.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -82,15 +82,21 @@ namespace UnityEngine
 
         private void Update()
         {
+            List<ClipEvent> due = new List<ClipEvent>();
             for (int i = 0; i < pending.Count; i++)
             {
                 ClipEvent e = pending[i].e;
-                pending[i] = (e, pending[i].left - Time.deltaTime);
-                if (pending[i].left > 0f)
+                float left = pending[i].left - Time.deltaTime;
+                if (left <= 0f)
                 {
-                    continue;
+                    // The clip loops while the parameter holds its value, so its event comes again each loop.
+                    due.Add(e);
+                    left += e.delay;
                 }
-                pending.RemoveAt(i--);
+                pending[i] = (e, left);
+            }
+            foreach (ClipEvent e in due)
+            {
                 for (Transform t = transform; t != null; t = t.parent)
                 {
                     t.gameObject.SendMessage(e.method, null, SendMessageOptions.DontRequireReceiver);

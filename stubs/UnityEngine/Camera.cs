@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Camera: holds its settings; Camera.main and a pinhole ScreenPointToRay.
+// Stand-in for UnityEngine.Camera: holds its settings; Camera.main and a pinhole ScreenPointToRay and WorldToScreenPoint.
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -27,6 +27,13 @@ namespace UnityEngine
             float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad), w = Screen.width, ht = Screen.height;
             Vector3 dir = transform.rotation * new Vector3((2f * pos.x / w - 1f) * h * w / ht, (2f * pos.y / ht - 1f) * h, 1f);
             return new Ray(transform.position + dir * nearClipPlane, dir);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad), w = Screen.width, ht = Screen.height;
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            return new Vector3((p.x / p.z / (h * w / ht) + 1f) * w / 2f, (p.y / p.z / h + 1f) * ht / 2f, p.z);
         }
     }
 }

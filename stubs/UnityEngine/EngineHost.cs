@@ -14,6 +14,7 @@ namespace UnityEngine
         public static int ErrorCount { get; set; }
         public static string PersistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "survival-data");
         public static List<string> OpenedUrls { get; } = new List<string>();
+        public static string LastGuiLabel { get; set; }
 
         public static void RegisterScene(string name, Action build)
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GUI, GUIStyle, GUIStyleState and TextAnchor: immediate-mode GUI that draws nothing.
+// Stand-in for UnityEngine.GUI, GUIStyle, GUIStyleState and TextAnchor: immediate-mode GUI that draws nothing; the last label's text is kept for the host.
 namespace UnityEngine
 {
     public enum TextAnchor
@@ -30,6 +30,7 @@ namespace UnityEngine
     {
         public static void Label(Rect position, string text, GUIStyle style)
         {
+            EngineHost.LastGuiLabel = text;
         }
     }
 }

@@ -34,6 +34,11 @@ namespace UnityEngine
             properties[name] = value;
         }
 
+        public void SetTexture(string name, Texture value)
+        {
+            properties[name] = value;
+        }
+
         public Texture GetTexture(string name)
         {
             return properties.TryGetValue(name, out object t) ? t as Texture : null;

@@ -62,6 +62,10 @@ namespace UnityEngine
 
         public bool SetPath(NavMeshPath path)
         {
+            if (path == null)
+            {
+                return false;
+            }
             corners = path.corners;
             next = 1;
             return true;

@@ -4,8 +4,11 @@ namespace Survival.Building
 
     public class FireObject : MonoBehaviour
     {
+        public GameObject fire;
+
         public void SetFireActive(bool active)
         {
+            fire.SetActive(active);
         }
     }
 }
