@@ -16,10 +16,7 @@ public class BuildingTests : GameTest
     // A new game in slot 0 with the given build items; the building panel and script of the scene.
     void Begin(params int[] items)
     {
-        LoadGame();
-        menu = Object.FindObjectOfType<PanelMenu>();
-        menu.NewGame(0);
-        EngineHost.Run(menu.time + 0.5f);
+        menu = StartNewGame();
         panel = Object.FindObjectOfType<PanelFastInventorySlot>().panelBuilding;
         build = SpawnBuildingController.instance.buildScript;
         built = SpawnBuildingController.instance.buildings;
@@ -73,8 +70,7 @@ public class BuildingTests : GameTest
 
         menu.saveManager.SaveGame();
         EngineHost.Step(2);
-        menu.NewGame(1);
-        EngineHost.Run(menu.time + 0.5f);
+        NewGame(menu, 1);
         Assert.Empty(built);
         menu.Load(0);
         EngineHost.Step(2);

@@ -26,4 +26,17 @@ public abstract class GameTest
         SceneManager.LoadScene("Game");
         EngineHost.Step(5);
     }
+
+    protected static Survival.Interface.Menu.PanelMenu NewGame(Survival.Interface.Menu.PanelMenu menu, int slot)
+    {
+        menu.NewGame(slot);
+        EngineHost.Run(menu.time + 0.5f);
+        return menu;
+    }
+
+    protected static Survival.Interface.Menu.PanelMenu StartNewGame()
+    {
+        LoadGame();
+        return NewGame(UnityEngine.Object.FindObjectOfType<Survival.Interface.Menu.PanelMenu>(), 0);
+    }
 }

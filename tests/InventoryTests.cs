@@ -11,10 +11,7 @@ public class InventoryTests : GameTest
     // A New Game, then the option tab group (1 inventory, 2 craft) opened.
     static T Open<T>(int group) where T : Component
     {
-        LoadGame();
-        var menu = Object.FindObjectOfType<PanelMenu>();
-        menu.NewGame(0);
-        EngineHost.Run(menu.time + 0.5f);
+        var menu = StartNewGame();
         menu.panelOption.ShowGroup(group);
         EngineHost.Step();
         return menu.panelOption.groups[group].GetComponent<T>();

@@ -24,20 +24,14 @@ public class LootTests : GameTest
         LoadGame();
         Random.InitState(3);
         menu = Object.FindObjectOfType<PanelMenu>();
-        NewGame(0);
-    }
-
-    void NewGame(int slot)
-    {
-        menu.NewGame(slot);
-        EngineHost.Run(menu.time + 0.5f);
+        NewGame(menu, 0);
     }
 
     void SaveThenNewGameInSlot1()
     {
         menu.saveManager.SaveGame();
         EngineHost.Step(2);
-        NewGame(1);
+        NewGame(menu, 1);
     }
 
     void LoadSlot0()

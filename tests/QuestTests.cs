@@ -9,24 +9,11 @@ using Object = UnityEngine.Object;
 
 public class QuestTests : GameTest
 {
-    static PanelMenu NewGame()
-    {
-        LoadGame();
-        return Play(Object.FindObjectOfType<PanelMenu>(), 0);
-    }
-
-    static PanelMenu Play(PanelMenu menu, int slot)
-    {
-        menu.NewGame(slot);
-        EngineHost.Run(menu.time + 0.5f);
-        return menu;
-    }
-
     static void SaveAndPlaySlot1(PanelMenu menu)
     {
         menu.saveManager.SaveGame();
         EngineHost.Step(2);
-        Play(menu, 1);
+        NewGame(menu, 1);
     }
 
     static QuestTemplate Row(PanelQuests quests, int id)
@@ -37,7 +24,7 @@ public class QuestTests : GameTest
     [Fact]
     public void ReceivedQuestItemsCompleteTheQuestWhoseRewardIsTakenOnce()
     {
-        var menu = NewGame();
+        var menu = StartNewGame();
         var quests = menu.saveManager.quests;
         var player = MyPlayer.instance;
         var gold = player.balance.golds;
@@ -65,7 +52,7 @@ public class QuestTests : GameTest
     [Fact]
     public void ProgressCountsOnlyTheMatchingObjective()
     {
-        NewGame();
+        StartNewGame();
         var q = MyPlayer.instance.quests;
         q.AddProgress("npc", 2);
         q.AddProgress("item", 14, 20);
@@ -79,7 +66,7 @@ public class QuestTests : GameTest
     [Fact]
     public void AltarUnlocksFireballThatLaunchesAfterASecondAndHits()
     {
-        var menu = NewGame();
+        var menu = StartNewGame();
         var altar = Object.FindObjectsOfType<AltarController>().First(a => a.skill == SkillsEnum.Fireboll);
         UserControlPerson.instance.position = altar.transform.position - new Vector3(0f, 0f, 2f);
         UserControlPerson.instance.rotation = Quaternion.identity;
@@ -117,7 +104,7 @@ public class QuestTests : GameTest
     [Fact]
     public void HealAndSpeedNeedEnergyAndCoolDownAndTheBoostEndsHalfway()
     {
-        var skills = NewGame().saveManager.skillsController;
+        var skills = StartNewGame().saveManager.skillsController;
         EngineHost.Step();
         var player = MyPlayer.instance;
         var ucp = UserControlPerson.instance;
@@ -175,7 +162,7 @@ public class QuestTests : GameTest
     [Fact]
     public void MapClearsFogAsThePlayerGoesPlacesMarkersAndKeepsFogPerSlot()
     {
-        var menu = NewGame();
+        var menu = StartNewGame();
         var map = Object.FindObjectOfType<PanelMap>();
         int start = Cleared(map);
         Assert.True(start > 0);
@@ -209,7 +196,7 @@ public class QuestTests : GameTest
     [Fact]
     public void ShareTellsTheDaysAndRateUsOpensTheStoreForHighStarsOnce()
     {
-        var save = NewGame().saveManager;
+        var save = StartNewGame().saveManager;
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);

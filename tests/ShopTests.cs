@@ -10,10 +10,7 @@ public class ShopTests : GameTest
 {
     static PanelShopGold OpenShop()
     {
-        LoadGame();
-        var menu = Object.FindObjectOfType<PanelMenu>();
-        menu.NewGame(0);
-        EngineHost.Run(menu.time + 0.5f);
+        var menu = StartNewGame();
         menu.panelOption.ShowGroup(4);
         EngineHost.Step();
         return Object.FindObjectOfType<PanelShopGold>();

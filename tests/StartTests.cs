@@ -44,11 +44,7 @@ public class StartTests : GameTest
     [Fact]
     public void SaveAndLoadRoundTripKeepsSlotsApart()
     {
-        LoadGame();
-        var menu = Object.FindObjectOfType<PanelMenu>();
-        menu.NewGame(0);
-        EngineHost.Run(menu.time + 0.5f);
-
+        var menu = StartNewGame();
         var player = MyPlayer.instance;
         var saved = new Vector3(12f, 0f, -7f);
         UserControlPerson.instance.position = saved;
@@ -57,8 +53,7 @@ public class StartTests : GameTest
         menu.saveManager.SaveGame();
         EngineHost.Step(2);
 
-        menu.NewGame(1);
-        EngineHost.Run(menu.time + 0.5f);
+        NewGame(menu, 1);
         Assert.Equal(0, MyPlayer.instance.items.GetItemCountByTemplateId(3));
 
         menu.Load(0);

@@ -19,9 +19,7 @@ public class SurvivalTests : GameTest
     {
         LoadGame();
         Random.InitState(4);
-        var menu = Object.FindObjectOfType<PanelMenu>();
-        menu.NewGame(0);
-        EngineHost.Run(menu.time + 0.5f);
+        NewGame(Object.FindObjectOfType<PanelMenu>(), 0);
     }
 
     static T Obj<T>(int id) where T : UniqueObject => Object.FindObjectsOfType<T>().First(u => u.uniqueId == id);

@@ -8,15 +8,6 @@ using Xunit;
 
 public class WorldTests : GameTest
 {
-    static PanelMenu StartGame()
-    {
-        LoadGame();
-        var menu = Object.FindObjectOfType<PanelMenu>();
-        menu.NewGame(0);
-        EngineHost.Run(menu.time + 0.5f);
-        return menu;
-    }
-
     static PanelSettings OpenSettings(PanelMenu menu)
     {
         menu.panelOption.ShowGroup(6);
@@ -27,7 +18,7 @@ public class WorldTests : GameTest
     [Fact]
     public void SettingsAreAppliedKeptAndLanguageSwitches()
     {
-        var menu = StartGame();
+        var menu = StartNewGame();
         var s = OpenSettings(menu);
         int sensitivity = 0;
         Events.instance.AddListener<EventCameraSesitivity>(e => sensitivity = e.sesitivity);
@@ -84,7 +75,7 @@ public class WorldTests : GameTest
     [Fact]
     public void AutoDistanceFollowsTheFrameRate()
     {
-        StartGame();
+        StartNewGame();
         EngineHost.Run(2f);
         Assert.True(MyGameManager.cameraDistance > 300);
         Assert.Equal(MyGameManager.cameraDistance, Camera.main.farClipPlane);
@@ -94,7 +85,7 @@ public class WorldTests : GameTest
     [Fact]
     public void ADayPassingCountsOnceAndLoadingAnotherDateDoesNot()
     {
-        var menu = StartGame();
+        var menu = StartNewGame();
         TOD_Sky.Instance.Cycle.Hour = 23.99f;
         EngineHost.Run(2f);
         Assert.Equal(1, MyPlayer.instance.daysCount);
@@ -115,7 +106,7 @@ public class WorldTests : GameTest
     [Fact]
     public void WeatherIsSavedAndLoaded()
     {
-        var menu = StartGame();
+        var menu = StartNewGame();
         var weather = Object.FindObjectOfType<TOD_Weather>();
         weather.timer = 0f;
         EngineHost.Step();
@@ -123,8 +114,7 @@ public class WorldTests : GameTest
         Assert.Equal(1, weather.countWeather);
         Assert.True(weather.timer >= 120f);
         menu.saveManager.SaveGame();
-        menu.NewGame(1);
-        EngineHost.Run(menu.time + 0.5f);
+        NewGame(menu, 1);
         Assert.Equal((TOD_CloudType.Few, TOD_WeatherType.Clear, false, 0f, 0), (weather.Clouds, weather.Weather, weather.isRainNow, weather.rainController.Intensity, weather.countWeather));
         menu.Load(0);
         EngineHost.Step();
@@ -136,7 +126,7 @@ public class WorldTests : GameTest
     [Fact]
     public void PushedRainEasesInWithSoundAndStopsUnderARoof()
     {
-        StartGame();
+        StartNewGame();
         var weather = Object.FindObjectOfType<TOD_Weather>();
         var updater = weather.GetComponent<WeatherUpdateer>();
         (updater.isRainNow, updater.Clouds, updater.Weather) = (true, TOD_CloudType.Overcast, TOD_WeatherType.Fog);
@@ -160,7 +150,7 @@ public class WorldTests : GameTest
     [Fact]
     public void SeaDarkensTheSkyMusicFollowsTheHourAndIKFollowsItsSetting()
     {
-        StartGame();
+        StartNewGame();
         var player = UserControlPerson.instance;
         var start = player.position;
         player.position = start + Vector3.down * 58f;
@@ -185,7 +175,7 @@ public class WorldTests : GameTest
     [Fact]
     public void TorchFlickersAndWearsOut()
     {
-        StartGame();
+        StartNewGame();
         var player = MyPlayer.instance;
         int torches = player.items.GetItemCountByTemplateId(1000012);
         var torch = player.items.GetItemsTemplateId(1000012)[0];
