@@ -10,7 +10,7 @@ namespace DG.Tweening
     public delegate void TweenCallback();
 
     public enum LoopType { Restart, Yoyo, Incremental }
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
 
     public static class DOTween
     {

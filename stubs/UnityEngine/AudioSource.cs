@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
-        public bool mute;
         public bool loop;
         public bool playOnAwake = true;
         private float left;
@@ -26,19 +24,6 @@ namespace UnityEngine
         {
             paused = false;
             left = clip == null ? 0f : loop ? float.PositiveInfinity : delay + clip.length;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip != null)
-            {
-                left = Mathf.Max(left, clip.length);
-            }
         }
 
         public void Stop()

@@ -33,11 +33,6 @@ namespace UnityEngine
             set { go.name = value; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return go.tag == tag;
-        }
-
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
@@ -61,16 +56,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return go.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return go.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            go.SendMessage(methodName, value, options);
         }
     }
 }

@@ -10,20 +10,10 @@ namespace UnityEngine
             Console.WriteLine(message ?? "Null");
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + message);
             EngineHost.ErrorCount++;
-        }
-
-        public static void LogException(Exception exception)
-        {
-            EngineLoop.Report(exception);
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color)

@@ -24,10 +24,5 @@ namespace UnityEngine
         {
             EngineLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -80,16 +80,6 @@ namespace UnityEngine
             return Data.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            Data.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Data.Clear();
-        }
-
         public static void Save()
         {
             File.WriteAllLines(Store, Data.Select(p => (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t"

@@ -24,11 +24,6 @@ namespace UnityEngine
             get { return Frame; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)unscaled; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)unscaled; }

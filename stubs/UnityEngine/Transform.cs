@@ -168,11 +168,6 @@ namespace UnityEngine
             return Find(n);
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentRef is null ? 0 : parentRef.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (!(parentRef is null))
@@ -208,31 +203,9 @@ namespace UnityEngine
             return new Vector3(Div(p.x, ls.x), Div(p.y, ls.y), Div(p.z, ls.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
             position += relativeTo == Space.World ? translation : rotation * translation;
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.World)
-            {
-                rotation = Quaternion.Euler(eulers) * rotation;
-            }
-            else
-            {
-                lr = lr * Quaternion.Euler(eulers);
-            }
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
         }
 
         public void LookAt(Vector3 worldPosition)
