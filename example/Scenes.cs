@@ -221,7 +221,7 @@ public static partial class Scenes
         var map = Add<MapOpener>(Ui("PanelMap", option, false));
         var quests = Add<PanelQuests>(Ui("PanelQuests", option, false));
         quests.Template = Slot<QuestTemplate>("Template", quests.transform, false);
-        var tabs = new Component[] { map, inv, craft, build, shop, quests, settings };
+        var tabs = new Component[] { map, inv, craft, quests, shop, build, settings };
         option.GetComponent<PanelOption>().groups = Array.ConvertAll(tabs, c => c.gameObject);
         option.GetComponent<PanelOption>().buttons = Arr<Button>(option, "Tab", tabs.Length);
         foreach (var t in new[] { typeof(PanelDie), typeof(PanelAfterResurrect), typeof(PanelShare), typeof(PanelLoot), typeof(PanelSavePosition),
@@ -252,6 +252,7 @@ public static partial class Scenes
         World();
         Building();
         Wire();
+        Bind();
     }
 
     static void Begin(string scene)
@@ -315,9 +316,20 @@ public static partial class Scenes
     static T Slot<T>(string name, Transform parent, bool active = true) where T : Component
     {
         var go = Ui(name, parent, active);
-        go.AddComponent<Button>();
-        go.AddComponent<Toggle>();
-        return Add<T>(go);
+        var button = go.AddComponent<Button>();
+        var toggle = go.AddComponent<Toggle>();
+        var slot = Add<T>(go);
+        if (slot is Survival.Interface.SlotTemplate cell)
+        {
+            cell._thisBtn = button;
+            cell._thisToogle = toggle;
+            var click = typeof(T).GetMethod("BtnClick");
+            if (click != null)
+            {
+                toggle.onValueChanged.AddListener(on => click.Invoke(cell, null));
+            }
+        }
+        return slot;
     }
 
     static RectTransform Tpl<T>(string name, Transform parent) where T : Component

@@ -35,7 +35,7 @@ public class QuestTests : GameTest
         player.AddItem(3, 5);
         Assert.True(Row(quests, 1).CheckMark.activeSelf && Row(quests, 1).GetRewardButton.interactable);
 
-        quests.Template.option.ShowGroup(5);
+        quests.Template.option.ShowGroup(3);
         EngineHost.Step(2);
         Assert.Equal(400f, quests.Content.sizeDelta.y);
         Row(quests, 1).GetReward(0);
@@ -141,7 +141,7 @@ public class QuestTests : GameTest
         EngineHost.Run(menu.time + 0.5f);
         var quests = menu.saveManager.quests;
         var gold = MyPlayer.instance.balance.golds;
-        quests.Template.option.ShowGroup(5);
+        quests.Template.option.ShowGroup(3);
         EngineHost.Step(2);
         var row = Row(quests, 0);
         Assert.True(row.RewardCount.text == "50" && row.CheckMark.activeSelf);

@@ -95,25 +95,19 @@ public class ToolsTests : GameTest
         EngineHost.Step();
         Assert.True(admin.gameObject.activeSelf);
 
-        admin.itemDropDown.value = ParseObjects.instance.items.Items.FindIndex(i => i.itemId == 3);
-        admin.ItemDropDownOnValueChanged();
+        admin.itemDropDown.value = ParseObjects.instance.items.Items.FindIndex(i => i.itemId == 14);
         admin.BtnAddItem();
         admin.ToggleSkillHeal.isOn = true;
-        admin.ToggleSkillHealOnValueChanged();
         player.skills.SetSkillTime(SkillsEnum.Speed, 0f);
         admin.ResetSkillCD();
         admin.sliderHP.value = admin.sliderFood.value = admin.sliderEnergy.value = 0.25f;
-        admin.SliderHPOnValueChanged();
-        admin.SliderFoodOnValueChanged();
-        admin.SliderEnergyOnValueChanged();
         admin.goldInputField.text = "321";
         admin.BtnSetGold();
         admin.bagSizeInputField.text = "30";
         admin.BtnBagSize();
         admin.ToggleUseIK.isOn = !MyGameManager.useIK;
-        admin.ToggleUseIKOnValueChanged();
 
-        Assert.Equal(1, player.items.GetItemCountByTemplateId(3));
+        Assert.Equal(1, player.items.GetItemCountByTemplateId(14));
         Assert.True(player.skills.GetSkillActive(SkillsEnum.Heal));
         Assert.Equal(player.skills.GetSkillCoolDown(SkillsEnum.Speed), player.skills.GetSkillTime(SkillsEnum.Speed));
         Assert.All(new[] { StatEnum.HP, StatEnum.FOOD, StatEnum.ENERGY }, s => Assert.Equal(0.25f * player.stats.GetMaxValue(s), player.stats.GetStatValue(s), 3));

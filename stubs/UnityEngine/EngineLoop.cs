@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -491,7 +492,26 @@ namespace UnityEngine
                 }
                 return dictionary;
             }
+            IListenerCopy listeners = value as IListenerCopy;
+            if (listeners != null)
+            {
+                return listeners.Copy(call => Rebind(call, map));
+            }
             return value;
+        }
+
+        /// <summary>
+        /// A listener whose target (or a target its closure holds) lies inside the cloned object calls the clone.
+        /// </summary>
+        private static Delegate Rebind(Delegate call, Dictionary<object, object> map)
+        {
+            object target = call.Target;
+            if (target != null && !(target is Object))
+            {
+                target = RuntimeHelpers.GetUninitializedObject(call.Target.GetType());
+                Copy(call.Target, target, map);
+            }
+            return Delegate.CreateDelegate(call.GetType(), Map(target, map), call.Method);
         }
 
         internal static void Clear()
