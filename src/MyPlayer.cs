@@ -219,11 +219,13 @@ public class MyPlayer
                 ItemTemplate itemTemplate = ParseObjects.instance.items.GetTemplateById(listItems[i].itemTemplateId);
                 if (itemTemplate.properties.is_for_equip)
                 {
-                    if (listItems[i].itemObjectId == 0)
+                    for (int n = 0; n < listItems[i].itemCount; n++)
+                    {
                         listItems[i].itemObjectId = GetNewObjectId();
 
-                    items.AddItem(listItems[i].itemObjectId, listItems[i].itemTemplateId, 1);
-                    items.UpdateItem(listItems[i].itemObjectId, 1, listItems[i].itemDurability, false);
+                        items.AddItem(listItems[i].itemObjectId, listItems[i].itemTemplateId, 1);
+                        items.UpdateItem(listItems[i].itemObjectId, 1, listItems[i].itemDurability, false);
+                    }
                 }
                 else
                 AddItem(listItems[i].itemTemplateId, listItems[i].itemCount, ignoreProgress);

@@ -120,6 +120,39 @@ public class LootTests : GameTest
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 
+    // Issue 16: an equipment entry of count N gives N items; one taken back from a box gets a free id.
+    [Fact]
+    public void CraftedAndRetakenEquipmentEachHaveTheirOwnId()
+    {
+        Start();
+        menu.panelOption.ShowGroup(1);
+        EngineHost.Step();
+        var inv = menu.panelOption.groups[1].GetComponent<PanelInventory>();
+        var torch = P.items.GetItemsTemplateId(1000012)[0];
+        inv.SelectItem(torch);
+        inv.ClickBtnUse();
+        P.UpdateDurabilityTorch(-50f);
+        inv.SelectItem(torch);
+        inv.ClickBtnUse();
+        inv.SelectItem(torch);
+        inv.ClickBtnDrop();
+        menu.panelOption.Close();
+        Open(Object.FindObjectOfType<DropboxController>().transform);
+        Loot.BtnTakeAll();
+
+        P.AddItem(3, 4);
+        menu.panelOption.ShowGroup(2);
+        EngineHost.Step();
+        var craft = menu.panelOption.groups[2].GetComponent<Survival.Interface.Game.Craft.PanelCraft>();
+        craft.SelectItem(ParseObjects.instance.recipes.GetRecipeById(3));
+        craft.craftIngredients.BtnMultiplyAdd();
+        craft.craftIngredients.BtnCraft();
+        var torches = P.items.GetItemsTemplateId(1000012);
+        Assert.Equal(4, torches.Select(t => t.itemObjectId).Distinct().Count());
+        Assert.Equal(new[] { 250, 300, 300, 300 }, torches.Select(t => t.itemDurability).OrderBy(d => d));
+        Assert.Equal(0, EngineHost.ErrorCount);
+    }
+
     [Fact]
     public void PlayerChestStoresBagItemsAndGivesThemBack()
     {
