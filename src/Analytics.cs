@@ -53,5 +53,6 @@ public class Analytics
 
     public static void AdsEvent(string type, string name)
     {
+        MyAppMetrica.LogEvent("Ads", type, name, EnumAppMetricaType.Always);
     }
 }

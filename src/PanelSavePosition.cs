@@ -23,6 +23,12 @@ public class PanelSavePosition : MonoBehaviour
         gameObject.SetActive(true);
     }
 
+    public void SaveBedPosition()
+    {
+        MyPlayer.instance.bedPosition = UserControlPerson.instance.position;
+        Hide();
+    }
+
     public void Hide()
     {
         MyPlayer.instance.inMenu = false;

@@ -188,6 +188,12 @@ public class InventoryTests : GameTest
             Assert.Contains(craft.craftRecipe.GetComponentsInChildren<PanelCraftSlotTemplate>(), s => s.myItem?.recipe_id == 119 && s._thisToogle.isOn);
             craft.BtnPage(-1);
             Assert.True(craft.btnNextPage.interactable);
+
+            // The campfire takes a torch, whose click opens the torch's recipe.
+            craft.SelectItem(ParseObjects.instance.recipes.GetRecipeById(20));
+            ing.GetComponentsInChildren<PanelCraftIngredientTemplate>()[2].ClickItem();
+            Assert.Equal(("Instruments", 0), (craft.selectType, (int)craft.page));
+            Assert.Contains(craft.craftRecipe.GetComponentsInChildren<PanelCraftSlotTemplate>(), s => s.myItem?.recipe_id == 3 && s._thisToogle.isOn);
             Assert.Equal(0, EngineHost.ErrorCount);
         }
         finally

@@ -172,15 +172,13 @@ public class QuestTests : GameTest
         int walked = Cleared(map);
         Assert.Equal(2 * start, walked);
 
-        MyPlayer.instance.bedPosition = UserControlPerson.instance.position;
         var altar = Object.FindObjectsOfType<AltarController>().First(a => a.skill == SkillsEnum.OpenMap);
         altar.ActivateButton();
         var option = menu.saveManager.quests.Template.option;
         option.ShowGroup(0);
         EngineHost.Step();
         Assert.Equal(270f, map.MapPlayer.localEulerAngles.z, 0.01f);
-        Assert.Equal(map.MapPlayer.localPosition, map.Bed.localPosition);
-        Assert.True(map.Bed.gameObject.activeSelf && !map.Grave.gameObject.activeSelf);
+        Assert.False(map.Bed.gameObject.activeSelf || map.Grave.gameObject.activeSelf);
         int opened = Cleared(map);
         Assert.True(opened > walked + 100);
 

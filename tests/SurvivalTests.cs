@@ -205,11 +205,22 @@ public class SurvivalTests : GameTest
         Assert.Contains(box.items, i => i.itemTemplateId == 6 && i.itemCount == 24);
         Assert.True(P.items.Items.Single().isEquipped && save.panelAfterResurrect.gameObject.activeSelf && !save.panelDie.gameObject.activeSelf);
 
-        P.bedPosition = died;
+        // Tapping the bed and saying yes makes it where back-to-bed goes, marked on the map.
+        var bed = Object.FindObjectOfType<SavePoint>().transform;
+        var slept = U.position = bed.position + new Vector3(1.5f, 0f, 0f);
+        Tap(bed);
+        Tap(bed);
+        Assert.True(save.panelSave.gameObject.activeSelf && P.inMenu);
+        save.panelSave.transform.Find("Yes").GetComponent<Button>().onClick.Invoke();
+        Assert.False(save.panelSave.gameObject.activeSelf || P.inMenu);
         P.AddHP(-2000f);
         save.BtnMoveToBedClick();
-        Assert.Equal(died, U.position);
+        Assert.Equal(slept, U.position);
         Assert.Equal(1000f, Stat(StatEnum.FOOD));
+        save.quests.Template.option.ShowGroup(0);
+        EngineHost.Step();
+        var map = Object.FindObjectOfType<PanelMap>();
+        Assert.True(map.Bed.gameObject.activeSelf && map.Bed.localPosition == map.MapPlayer.localPosition);
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 

@@ -12,6 +12,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        public UnityEvent onClick = new UnityEvent();
     }
 
     public class InputField : Selectable
