@@ -252,7 +252,7 @@ public static partial class Scenes
         World();
         Building();
         Wire();
-        Bind();
+        Admin();
     }
 
     static void Begin(string scene)

@@ -492,7 +492,7 @@ namespace UnityEngine
                 }
                 return dictionary;
             }
-            IListenerCopy listeners = value as IListenerCopy;
+            UnityEventBase listeners = value as UnityEventBase;
             if (listeners != null)
             {
                 return listeners.Copy(call => Rebind(call, map));

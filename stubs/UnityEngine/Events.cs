@@ -1,30 +1,36 @@
-// Stand-in for UnityEngine.Events: UnityEvent<T> with listeners added in code (the scenes' wiring, as persistent listeners).
+// Stand-in for UnityEngine.Events: UnityEvent and UnityEvent<T> with listeners added in code (the scenes' wiring, as persistent listeners).
 using System;
 
 namespace UnityEngine.Events
 {
+    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    internal interface IListenerCopy
+    public abstract class UnityEventBase
     {
-        object Copy(Func<Delegate, Delegate> rebind);
-    }
+        protected Delegate calls;
 
-    public class UnityEvent<T0> : IListenerCopy
-    {
-        UnityAction<T0> calls;
-
-        public void AddListener(UnityAction<T0> call) { calls += call; }
-        public void Invoke(T0 arg0) { if (calls != null) calls(arg0); }
-
-        object IListenerCopy.Copy(Func<Delegate, Delegate> rebind)
+        internal UnityEventBase Copy(Func<Delegate, Delegate> rebind)
         {
-            UnityEvent<T0> copy = new UnityEvent<T0>();
+            UnityEventBase copy = (UnityEventBase)MemberwiseClone();
+            copy.calls = null;
             foreach (Delegate call in calls?.GetInvocationList() ?? new Delegate[0])
             {
-                copy.calls += (UnityAction<T0>)rebind(call);
+                copy.calls = Delegate.Combine(copy.calls, rebind(call));
             }
             return copy;
         }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { calls = Delegate.Combine(calls, call); }
+        public void Invoke() { ((UnityAction)calls)?.Invoke(); }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { calls = Delegate.Combine(calls, call); }
+        public void Invoke(T0 arg0) { ((UnityAction<T0>)calls)?.Invoke(arg0); }
     }
 }
