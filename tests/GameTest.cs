@@ -39,4 +39,14 @@ public abstract class GameTest
         LoadGame();
         return NewGame(UnityEngine.Object.FindObjectOfType<Survival.Interface.Menu.PanelMenu>(), 0);
     }
+
+    // Holds an axis of the input device (the stick's "Vertical", the look's "Mouse X") at full for the given seconds.
+    protected static void Hold(string axis, float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds * 50); i++)
+        {
+            EngineHost.SetAxis(axis, 1f);
+            EngineHost.Step();
+        }
+    }
 }

@@ -8,6 +8,22 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
+    // A store that pays: handed to MyIAP as the store hands it its controller.
+    class PaidStore : IStoreController
+    {
+        public ProductCollection products { get; } = new ProductCollection
+        {
+            all = ParseObjects.instance.shop.GetTemplatesType(ShopItemType.GOLD).Select(t => (t.name, t.isNoAds)).Append(("offer1", false))
+                .Select(p => new Product { definition = new ProductDefinition { id = p.Item1, type = p.Item2 ? ProductType.NonConsumable : ProductType.Consumable } }).ToArray()
+        };
+
+        public void InitiatePurchase(Product product)
+        {
+            product.receipt = "paid";
+            MApplication.instance.iap.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+        }
+    }
+
     static PanelShopGold OpenShop()
     {
         var menu = StartNewGame();
@@ -17,7 +33,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void GoldPacksPayOnlyWhenTheStoreAnswersPaid()
+    public void GoldPacksPayOnlyThroughAPayingStore()
     {
         var gold = OpenShop();
         var balance = MyPlayer.instance.balance;
@@ -28,18 +44,11 @@ public class ShopTests : GameTest
         slots[2].ClickItem();
         Assert.Equal(0f, balance.golds);
         Assert.False(balance.noAds);
-        try
-        {
-            UnityPurchasing.AnswerPaid = true;
-            slots[0].ClickItem();
-            Assert.Equal(100f, balance.golds);
-            Assert.False(balance.noAds);
-            slots[2].ClickItem();
-        }
-        finally
-        {
-            UnityPurchasing.AnswerPaid = false;
-        }
+        MApplication.instance.iap.OnInitialized(new PaidStore(), null);
+        slots[0].ClickItem();
+        Assert.Equal(100f, balance.golds);
+        Assert.False(balance.noAds);
+        slots[2].ClickItem();
         Assert.Equal(1300f, balance.golds);
         Assert.Equal("1300", gold.textCountGold.text);
         Assert.True(balance.noAds);
@@ -117,15 +126,8 @@ public class ShopTests : GameTest
 
         offer.BtnBuy();
         Assert.True(offer.gameObject.activeSelf);
-        try
-        {
-            UnityPurchasing.AnswerPaid = true;
-            offer.BtnBuy();
-        }
-        finally
-        {
-            UnityPurchasing.AnswerPaid = false;
-        }
+        MApplication.instance.iap.OnInitialized(new PaidStore(), null);
+        offer.BtnBuy();
         Assert.False(offer.gameObject.activeSelf);
         Assert.Equal(1000f, MyPlayer.instance.balance.golds);
         Assert.True(MyPlayer.instance.balance.noAds);

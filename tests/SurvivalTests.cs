@@ -134,7 +134,8 @@ public class SurvivalTests : GameTest
         }
 
         Equip(3002100);
-        U.position = wolf.position + Vector3.right * 8f;
+        // From this side a stop exactly at the stopping distance ends a hair outside the bite.
+        U.position = wolf.position + Quaternion.Euler(0f, 85f, 0f) * Vector3.forward * 8f;
         for (int i = 0; i < 500 && Stat(StatEnum.HP) == 1000f; i++)
         {
             EngineHost.Step();
@@ -232,6 +233,7 @@ public class SurvivalTests : GameTest
         Assert.True(U.state.jump && U.AnimatorCurrent.GetBool("Attack") && U.AnimatorCurrent.GetBool("Action"));
         EngineHost.Run(0.2f);
         Assert.False(U.AnimatorCurrent.GetBool("Action"));
+        Assert.False(U.state.jump || U.characterController.animState.onGround || !U.snd.sndJump.isPlaying);
 
         Equip(1004000);
         Equip(1000012);
@@ -245,10 +247,10 @@ public class SurvivalTests : GameTest
         pad.SwithActionBtn();
         Assert.True(pad.BtnBuild.All(b => b.activeSelf) && !pad.BtnMove.Any(b => b.activeSelf) && pad.btn_build.sprite == pad.btn_build_off);
 
-        U.snd.SetIsMove(true);
-        Assert.True(U.snd.sndStepL.isPlaying);
-        EngineHost.Run(1.02f);
-        Assert.True(U.snd.sndStepR.isPlaying);
+        Hold("Vertical", 0.1f);
+        Assert.True(U.isMovig && U.snd.sndStepL.isPlaying);
+        Hold("Vertical", 1f);
+        Assert.True(U.snd.sndStepR.isPlaying && U.characterController.animState.onGround && U.snd.sndLand.isPlaying);
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 

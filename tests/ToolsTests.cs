@@ -46,7 +46,7 @@ public class ToolsTests : GameTest
         EngineHost.MapUrl(MarketSettings.ServerURL, Promo);
         Load("Banner");
         var manager = Find<BannerManager>();
-        manager.isInit = false; // no config yet: the menu moves on after 10 seconds
+        manager.StopAllCoroutines(); // no config yet: the menu moves on after 10 seconds
         EngineHost.Run(9.5f);
         Assert.NotNull(Find<BannerLoaderMenu>());
         EngineHost.Run(1f);

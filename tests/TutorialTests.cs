@@ -50,12 +50,13 @@ public class TutorialTests : GameTest
         var ucp = UserControlPerson.instance;
         Assert.Equal(0, Tut.tutorialStep);
         Assert.False(tc.BtnAction.activeSelf);
-        ucp.cameraController.RotateNow = true;
-        EngineHost.Run(0.5f);
+        var start = ucp.position;
+        Hold("Mouse X", 0.5f);
         Assert.Equal(1, Tut.tutorialStep);
-        ucp.characterController.MoveNow = true;
-        EngineHost.Run(0.5f);
+        Hold("Vertical", 0.5f);
         Assert.Equal(2, Tut.tutorialStep);
+        // The stick walks at 0.7 of 2 m/s.
+        Assert.InRange(Vector3.Distance(start, ucp.position), 0.6f, 0.7f);
         ReachAndGather(tc, "NormTrees");
         ReachAndGather(tc, "BigStone");
         Assert.Equal((1, 3), (MyPlayer.instance.items.GetItemCountByTemplateId(3), MyPlayer.instance.items.GetItemCountByTemplateId(14)));
@@ -129,9 +130,8 @@ public class TutorialTests : GameTest
         menu.panelNewGame.YesTutorial();
         EngineHost.Run(menu.time + 0.5f);
         Assert.True(tc.gameObject.activeSelf && !tc.BtnAction.activeSelf);
-        UserControlPerson.instance.cameraController.RotateNow = true;
-        UserControlPerson.instance.characterController.MoveNow = true;
-        EngineHost.Run(1f);
+        Hold("Mouse X", 0.5f);
+        Hold("Vertical", 0.5f);
         Assert.Equal(2, Tut.tutorialStep);
         Assert.True(tc.targetUI.gameObject.activeSelf);
 

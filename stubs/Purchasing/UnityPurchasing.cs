@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP's store (UnityEngine.Purchasing): it initialises at once with the registered products and answers
-// every purchase failed, unpaid; only test code sets UnityPurchasing.AnswerPaid to make purchases succeed.
+// every purchase failed, unpaid.
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -68,8 +68,6 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        public static bool AnswerPaid;
-
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             Debug.Log("UnityPurchasing.Initialize with " + builder.products.Count + " products");
@@ -84,14 +82,8 @@ namespace UnityEngine.Purchasing
 
             public void InitiatePurchase(Product product)
             {
-                Debug.Log("Store purchase " + product.definition.id + (AnswerPaid ? ": paid" : ": declined"));
-                if (!AnswerPaid)
-                {
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                    return;
-                }
-                product.receipt = "stand-in receipt " + product.definition.id;
-                listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+                Debug.Log("Store purchase " + product.definition.id + ": declined");
+                listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
         }
     }

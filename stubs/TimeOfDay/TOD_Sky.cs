@@ -38,7 +38,7 @@ public class TOD_Sky : MonoBehaviour
 {
     static TOD_Sky instance;
 
-    public float DayLengthInMinutes = 30f;
+    const float DayLengthInMinutes = 30f;
     public TOD_CycleParameters Cycle = new TOD_CycleParameters();
     public TOD_DayParameters Day = new TOD_DayParameters();
     public TOD_NightParameters Night = new TOD_NightParameters();

@@ -40,7 +40,6 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();
-        public float minValue = 0f;
         public float maxValue = 1f;
         float current;
 
@@ -49,7 +48,7 @@ namespace UnityEngine.UI
             get { return current; }
             set
             {
-                value = Mathf.Clamp(value, minValue, maxValue);
+                value = Mathf.Clamp(value, 0f, maxValue);
                 if (current == value)
                     return;
                 current = value;

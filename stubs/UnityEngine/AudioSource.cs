@@ -6,7 +6,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
-        public bool playOnAwake = true;
         private float left;
         private bool paused;
 
@@ -44,10 +43,7 @@ namespace UnityEngine
 
         private void OnEnable()
         {
-            if (playOnAwake)
-            {
-                Play();
-            }
+            Play();
         }
 
         private void Update()

@@ -43,12 +43,12 @@ namespace UnityEngine
 
         public WaitForSecondsRealtime(float time)
         {
-            until = Time.realtimeSinceStartup + time;
+            until = (float)Time.unscaled + time;
         }
 
         public override bool keepWaiting
         {
-            get { return Time.realtimeSinceStartup < until - 0.0001f; }
+            get { return Time.unscaled < until - 0.0001f; }
         }
     }
 
@@ -64,7 +64,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public sealed class Coroutine : YieldInstruction

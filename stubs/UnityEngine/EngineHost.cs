@@ -90,11 +90,6 @@ namespace UnityEngine
             Input.next.axes[axisName] = value;
         }
 
-        public static void SetMousePosition(Vector3 position)
-        {
-            Input.next.mousePosition = position;
-        }
-
         public static void AddTouch(Touch touch)
         {
             Input.next.touches.Add(touch);

@@ -253,7 +253,7 @@ namespace UnityEngine
                     }
                 }
             }
-            Guard(() => DG.Tweening.DOTween.EngineUpdate(Time.deltaTime, Time.unscaledDeltaTime));
+            Guard(() => DG.Tweening.DOTween.EngineUpdate(Time.deltaTime, Time.Frame));
             Send(2);
             RunRoutines(typeof(WaitForEndOfFrame));
             foreach (var d in destroys.ToArray())
@@ -266,7 +266,7 @@ namespace UnityEngine
             Compact();
             if (scene != null)
             {
-                if (sceneOperation != null && (sceneOperation.progress < 0.9f || !sceneOperation.allowSceneActivation))
+                if (sceneOperation != null && sceneOperation.progress < 0.9f)
                 {
                     sceneOperation.progress = Math.Min(0.9f, sceneOperation.progress + 0.3f);
                 }
@@ -519,7 +519,6 @@ namespace UnityEngine
             Time.fixedDeltaTime = Time.Frame;
             Input.now = new Input.Device();
             Input.next = new Input.Device();
-            Input.pointer = Vector3.zero;
         }
     }
 }

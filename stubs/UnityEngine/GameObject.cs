@@ -165,12 +165,7 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+            return EngineLoop.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
     }
 }

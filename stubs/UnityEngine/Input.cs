@@ -38,23 +38,15 @@ namespace UnityEngine
             internal HashSet<int> mouse = new HashSet<int>();
             internal Dictionary<string, float> axes = new Dictionary<string, float>();
             internal List<Touch> touches = new List<Touch>();
-            internal Vector3? mousePosition;
         }
 
         internal static Device now = new Device();
         internal static Device next = new Device();
-        internal static Vector3 pointer;
 
         internal static void BeginFrame()
         {
-            pointer = next.mousePosition ?? pointer;
             now = next;
             next = new Device();
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return now.keys.Contains(key);
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -62,19 +54,9 @@ namespace UnityEngine
             return now.keys.Contains(key);
         }
 
-        public static bool GetButton(string buttonName)
-        {
-            return now.buttons.Contains(buttonName);
-        }
-
         public static bool GetButtonDown(string buttonName)
         {
             return now.buttons.Contains(buttonName);
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return now.mouse.Contains(button);
         }
 
         public static bool GetMouseButtonDown(int button)
@@ -88,11 +70,6 @@ namespace UnityEngine
             return now.axes.TryGetValue(axisName, out value) ? value : 0f;
         }
 
-        public static Vector3 mousePosition
-        {
-            get { return pointer; }
-        }
-
         public static int touchCount
         {
             get { return now.touches.Count; }
@@ -101,11 +78,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return now.touches.ToArray(); }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return now.touches[index];
         }
     }
 }

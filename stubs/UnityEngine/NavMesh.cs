@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's NavMesh, NavMeshAgent, NavMeshHit and NavMeshPath: flat ground, straight paths walked at the agent's speed.
+// Stand-in for UnityEngine's NavMesh, NavMeshAgent, NavMeshHit and NavMeshPath: flat ground, straight paths walked at the agent's speed, stopping just inside the stopping distance.
 namespace UnityEngine
 {
     public static class NavMesh
@@ -107,7 +107,7 @@ namespace UnityEngine
                     break;
                 }
                 Vector3 to = Flat(corners[next], p.y) - p;
-                float d = to.magnitude - (next == corners.Length - 1 ? stoppingDistance : 0f);
+                float d = to.magnitude - (next == corners.Length - 1 ? stoppingDistance * 0.99f : 0f);
                 if (to.sqrMagnitude > 1e-6f)
                 {
                     transform.rotation = Quaternion.LookRotation(to);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources: files under dataPath/Resources (any case, any extension), host prefabs, blank placeholders.
+// Stand-in for UnityEngine.Resources: files under dataPath/Resources (any case, an exact folder name first, any extension), host prefabs, blank placeholders.
 using System;
 using System.IO;
 using System.Linq;
@@ -77,7 +77,7 @@ namespace UnityEngine
                     return null;
                 }
                 found = i < parts.Length - 1
-                    ? Directory.GetDirectories(found).FirstOrDefault(d => string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase))
+                    ? Directory.GetDirectories(found).OrderBy(d => Path.GetFileName(d) != parts[i]).FirstOrDefault(d => string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase))
                     : Directory.GetFiles(found).OrderBy(f => f).FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), parts[i], StringComparison.OrdinalIgnoreCase));
             }
             return found;

@@ -19,18 +19,8 @@ namespace UnityEngine
             get { return inFixed ? fixedDeltaTime : frameDelta; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Frame; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)unscaled; }
-        }
-
         public static float fixedDeltaTime { get; set; } = Frame;
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW: reads file:// and host-mapped URLs from disk, http(s) through HttpClient.
+// Stand-in for UnityEngine.WWW: reads file:// and host-mapped URLs from disk, http(s) through HttpClient; never done in the frame it is made.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -13,6 +13,7 @@ namespace UnityEngine
         private readonly Task<byte[]> request;
         private byte[] data;
         private string failure;
+        private readonly int frame = Time.frameCount;
 
         public WWW(string url)
         {
@@ -47,6 +48,8 @@ namespace UnityEngine
         {
             get
             {
+                if (frame == Time.frameCount)
+                    return false;
                 if (request == null || data != null || failure != null)
                     return true;
                 if (!request.IsCompleted)
