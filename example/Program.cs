@@ -18,7 +18,7 @@ public static class Program
             Scenes.WriteIsland();
             return;
         }
-        SceneManager.LoadScene("SceneLoader");
+        SceneManager.LoadScene("Splash");
         EngineHost.Run(args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 5f);
         var menu = UnityEngine.Object.FindObjectOfType<Survival.Interface.Menu.PanelMenu>();
         EngineHost.Quit();

@@ -78,7 +78,9 @@ public static partial class Scenes
         var animals = new GameObject("Animals").transform;
         for (int i = 0; i < 3; i++)
         {
-            Go("Deer", animals).AddComponent<AnimalObject>().typeId = 1 + i % 2;
+            var deer = Object.Instantiate(Resources.Load<GameObject>("prefab/Animals/Deer"));
+            deer.transform.SetParent(animals);
+            deer.GetComponent<AnimalObject>().typeId = 1 + i % 2;
             Go("Chest", animals).AddComponent<LootChest>().typeId = 1;
         }
         var group = Go("Trees", null).AddComponent<UniqueIdGroupResources>();

@@ -35,6 +35,8 @@ public static partial class Scenes
 
     public static void Register()
     {
+        EngineHost.RegisterScene("Splash", Splash);
+        EngineHost.RegisterScene("DownloadObb", DownloadObb);
         EngineHost.RegisterScene("SceneLoader", SceneLoader);
         EngineHost.RegisterScene("Game", Game);
         EngineHost.RegisterScene("Island", Island);
@@ -44,6 +46,20 @@ public static partial class Scenes
             prefabs = true;
             Prefabs();
         }
+    }
+
+    public static void Splash()
+    {
+        Begin("Splash");
+        Add<SplashScreen>(Ui("Canvas", null)).LoadScene = "DownloadObb";
+        Wire();
+    }
+
+    public static void DownloadObb()
+    {
+        Begin("DownloadObb");
+        Add<DownloadObbExample>(new GameObject("DownloadObb"));
+        Wire();
     }
 
     public static void SceneLoader()
@@ -82,6 +98,7 @@ public static partial class Scenes
 
         var player = new GameObject("Player");
         player.tag = "Player";
+        player.layer = 2;
         player.transform.position = GetSpawnPoint.GetPoint();
         player.transform.rotation = Quaternion.Euler(GetSpawnPoint.GetRotation());
         player.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.8f, 0.6f);
@@ -244,6 +261,7 @@ public static partial class Scenes
         var hand = Ui("Hand", tutorial.transform);
         hand.AddComponent<Image>();
         tutorial.Hand = Add<HandTween>(hand);
+        tutorial.Hand.speed = 2f;
         Place(tutorial, hud, "BtnJump", "BtnRun", "BtnAction", "BtnSwitchCamera", "BtnSettings", "bntbuild", "BtnGift", "btnShareScreen");
         Loot();
         Survival();
@@ -323,13 +341,20 @@ public static partial class Scenes
         {
             cell._thisBtn = button;
             cell._thisToogle = toggle;
-            var click = typeof(T).GetMethod("BtnClick");
-            if (click != null)
-            {
-                toggle.onValueChanged.AddListener(on => click.Invoke(cell, null));
-            }
+            Listen(toggle, cell, typeof(T).GetMethod("BtnClick"));
         }
         return slot;
+    }
+
+    /// <summary>
+    /// The cell's toggle calls the cell's handler, as its prefab's persistent listener (a clone's calls the clone).
+    /// </summary>
+    static void Listen(Toggle toggle, Component cell, MethodInfo handler)
+    {
+        if (handler != null)
+        {
+            toggle.onValueChanged.AddListener(on => handler.Invoke(cell, null));
+        }
     }
 
     static RectTransform Tpl<T>(string name, Transform parent) where T : Component

@@ -38,6 +38,10 @@ public static partial class Scenes
             go.GetComponent<AnimalController>().autoTarget.gameObject.AddComponent<SphereCollider>().isTrigger = true;
             EngineHost.RegisterClipEvent(go, "State", (int)AnimalAnimator.AnimState.WALK, "FadeEnd", 0.3f);
             EngineHost.RegisterClipEvent(go, "State", (int)AnimalAnimator.AnimState.FIND_TARGET, "FadeEnd", 0.3f);
+            if (name == "Deer")
+            {
+                go.AddComponent<Skeleton>().bones = Go("Bones", go.transform, false);
+            }
         }
     }
 

@@ -20,8 +20,7 @@ public class InventoryTests : GameTest
     static void Select(PanelInventory inv, int templateId)
     {
         var slot = inv.childObject.Select(c => c.GetComponent<PanelInventoySlotTemplate>()).First(s => s.GetItem()?.itemInfo.itemId == templateId);
-        slot.SetToogleIsOn(true);
-        slot.BtnClick();
+        slot._thisToogle.isOn = true;
     }
 
     [Fact]
@@ -158,14 +157,15 @@ public class InventoryTests : GameTest
         }
         try
         {
-            var craft = Open<PanelCraft>(2);
+            var menu = StartNewGame();
             var player = MyPlayer.instance;
             player.AddItem(3, 2);
             player.AddItem(14, 6);
+            menu.panelOption.ShowGroup(2);
+            EngineHost.Step();
+            // The tab opens on its first recipe, the axe, with its ingredients.
+            var craft = menu.panelOption.groups[2].GetComponent<PanelCraft>();
             Assert.False(craft.btnNextPage.interactable || craft.btnPrevPage.interactable);
-            var slot = craft.craftRecipe.GetComponentsInChildren<PanelCraftSlotTemplate>().First(s => s.myItem?.recipe_id == 1);
-            slot.SetToogleIsOn(true);
-            slot.BtnClick();
             var ing = craft.craftIngredients;
             var rows = ing.GetComponentsInChildren<PanelCraftIngredientTemplate>();
             Assert.Equal(new[] { "1/2", "3/6" }, rows.Select(r => r.textCount.text));
@@ -181,6 +181,8 @@ public class InventoryTests : GameTest
             Assert.Equal(1, player.items.GetItemCountByTemplateId(1001000));
             Assert.Equal("1", craft.craftRecipeInfo.textCount.text);
             Assert.Equal("1/1", rows[0].textCount.text);
+            craft.craftRecipe.GetComponentsInChildren<PanelCraftSlotTemplate>()[1]._thisToogle.isOn = true;
+            Assert.Equal(("Stone pickaxe", "2/1"), (craft.craftRecipeInfo.textName.text, rows[0].textCount.text));
 
             rows[0].ClickItem();
             Assert.Equal(("Buildings", 1), (craft.selectType, (int)craft.page));

@@ -6,9 +6,11 @@ using Xunit;
 public class StartTests : GameTest
 {
     [Fact]
-    public void LoaderSceneLoadsGameAndShowsMenu()
+    public void SplashLoadsTheLoaderWhichLoadsGameAndShowsMenu()
     {
-        SceneManager.LoadScene("SceneLoader");
+        SceneManager.LoadScene("Splash");
+        EngineHost.Step(2);
+        Assert.NotNull(Object.FindObjectOfType<DownloadObbExample>());
         EngineHost.Run(3f);
 
         Assert.Null(Object.FindObjectOfType<SceneLoader>());

@@ -267,9 +267,7 @@ public class SurvivalTests : GameTest
 
     static void Tap(Transform target)
     {
-        var cam = Camera.main.transform;
-        cam.position = U.position + Vector3.up * 1.6f;
-        cam.LookAt(target.position);
+        Camera.main.transform.LookAt(target.position);
         Panel.OnPointerDown(new PointerEventData { position = new Vector2(Screen.width / 2f, Screen.height / 2f) });
     }
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using BelnoFen.Utility;
 using Survival.Interface.Game.Craft;
 using Survival.Interface.Game.Inventory;
+using Survival.Interface.Game.Quests;
 using Survival.Interface.Game.Tutorial;
 using Survival.Interface.Menu;
 using UnityEngine;
@@ -78,13 +79,25 @@ public class TutorialTests : GameTest
         EngineHost.Step();
         var inv = menu.panelOption.groups[1].GetComponent<PanelInventory>();
         var slot = inv.childObject.Select(c => c.GetComponent<PanelInventoySlotTemplate>()).First(s => s.GetItem()?.itemInfo.itemId == 1001000);
-        slot.SetToogleIsOn(true);
-        slot.BtnClick();
+        slot._thisToogle.isOn = true;
         Assert.Equal(12, Tut.tutorialStep);
         inv.GetComponentInChildren<PanelInventoryFast>().ClickSlot(0);
         Assert.Equal(13, Tut.tutorialStep);
-        menu.panelOption.Close();
+        // Step 13: the hand sways over the quests tab, the only usable one; step 14 shows the tutorial quest's row and its reward.
+        var hand = (RectTransform)tc.Hand.transform;
+        var at = hand.anchoredPosition;
+        EngineHost.Step(5);
+        Assert.NotEqual(at, hand.anchoredPosition);
+        Assert.True(menu.panelOption.buttons[3].interactable && !menu.panelOption.buttons[5].interactable);
+        menu.panelOption.ShowGroup(3);
         tc.NextStep();
+        EngineHost.Step();
+        var row = tc.TutorialQuest.GetComponent<QuestTemplate>();
+        Assert.True(row.gameObject.activeInHierarchy && row.GetRewardButton.interactable);
+        float gold = MyPlayer.instance.balance.golds;
+        row.GetReward(50);
+        Assert.Equal(gold + 50, MyPlayer.instance.balance.golds);
+        Assert.False(menu.panelOption.gameObject.activeSelf);
         tc.NextStep();
         Assert.Equal(15, Tut.tutorialStep);
 
@@ -106,7 +119,7 @@ public class TutorialTests : GameTest
         Assert.True(tc.BtnGift.activeSelf && tc.BtnSettings.activeSelf);
 
         Assert.True(tc.gift.gameObject.activeSelf);
-        float gold = MyPlayer.instance.balance.golds;
+        gold = MyPlayer.instance.balance.golds;
         tc.gift.TakeGift();
         Assert.Equal(gold + 500, MyPlayer.instance.balance.golds);
         Assert.False(tc.gift.gameObject.activeSelf);

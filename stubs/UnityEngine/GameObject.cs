@@ -19,6 +19,7 @@ namespace UnityEngine
         internal bool keep;
 
         public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
 
         public GameObject() : this("New Game Object")
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics, Ray and RaycastHit: ray casts against scene colliders and trigger messages each fixed step.
+// Stand-in for UnityEngine.Physics, Ray and RaycastHit: ray casts against scene colliders (not the Ignore Raycast layer) and trigger messages each fixed step.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,6 +31,8 @@ namespace UnityEngine
 
     public static class Physics
     {
+        // Ray casts skip the Ignore Raycast layer, as Unity's default layer mask does.
+        private const int IgnoreRaycastLayer = 2;
         private static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
@@ -78,7 +80,7 @@ namespace UnityEngine
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
                 RaycastHit hit = new RaycastHit { collider = c };
-                if (c.enabled && c.GetShape().Ray(origin, direction, ref hit) && hit.distance <= maxDistance)
+                if (c.enabled && c.gameObject.layer != IgnoreRaycastLayer && c.GetShape().Ray(origin, direction, ref hit) && hit.distance <= maxDistance)
                 {
                     hits.Add(hit);
                 }
