@@ -26,13 +26,13 @@ public class BuildingTests : GameTest
         }
     }
 
-    static Vector3 Ground(float x, float z)
+    internal static Vector3 Ground(float x, float z)
     {
         return GetSpawnPoint.GetPoint() + new Vector3(x, 0f, z);
     }
 
     // Turns the camera to look at p and steps, so the ghost follows; returns the ghost.
-    static BuildBlock Aim(Vector3 p)
+    internal static BuildBlock Aim(Vector3 p)
     {
         Transform cam = Camera.main.transform;
         cam.rotation = Quaternion.LookRotation(p - cam.position);

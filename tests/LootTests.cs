@@ -1,5 +1,4 @@
 using System.Linq;
-using Survival.Building;
 using Survival.Interface;
 using Survival.Interface.Game.Inventory;
 using Survival.Interface.Game.PlayerChest;
@@ -157,29 +156,29 @@ public class LootTests : GameTest
     public void PlayerChestStoresBagItemsAndGivesThemBack()
     {
         Start();
-        var go = new GameObject("Chest");
-        go.tag = "House";
-        go.transform.position = GetSpawnPoint.GetPoint() + new Vector3(0f, 0f, -4f);
-        go.AddComponent<BoxCollider>();
-        go.AddComponent<Animator>();
-        go.AddComponent<BuildBlock>().uniqueId = 7;
-        go.AddComponent<PlayerChest>();
-        Open(go.transform);
+        P.AddItem(2000201, 1);
+        Object.FindObjectOfType<PanelFastInventorySlot>().panelBuilding.SetBuildType("Chest");
+        BuildingTests.Aim(BuildingTests.Ground(0.5f, -4f));
+        SpawnBuildingController.instance.buildScript.BtnBuildClick();
+        EngineHost.Step();
+        var chest = SpawnBuildingController.instance.buildings.Single();
+        int id = chest.uniqueId;
+        Open(chest.transform);
         Assert.True(Chest.gameObject.activeSelf && P.inMenu);
-        Assert.Empty(P.playerChest.boxs[7].items);
+        Assert.Empty(P.playerChest.boxs[id].items);
         Assert.Equal(P.items.Items.Count, Chest.bagItems.childObject.Count(c => c.activeSelf));
 
         Pick(Chest.bagItems, 0).isOn = true;
         Chest.BtnPut();
         Assert.Equal(0, P.items.GetItemCountByTemplateId(6));
-        Assert.Equal(24, P.playerChest.boxs[7].items[0].itemCount);
+        Assert.Equal(24, P.playerChest.boxs[id].items[0].itemCount);
         Assert.Equal(1, Chest.chestItems.childObject.Count(c => c.activeSelf));
         Assert.False(Pick(Chest.bagItems, 0).isOn);
 
         Pick(Chest.chestItems, 0).isOn = true;
         Chest.BtnTake();
         Assert.Equal(24, P.items.GetItemCountByTemplateId(6));
-        Assert.Empty(P.playerChest.boxs[7].items);
+        Assert.Empty(P.playerChest.boxs[id].items);
         Chest.Close();
         Assert.False(Chest.gameObject.activeSelf || P.inMenu);
         Assert.Equal(0, EngineHost.ErrorCount);

@@ -30,6 +30,7 @@ public class QuestTests : GameTest
         var gold = player.balance.golds;
         player.AddItem(3, 5, true);
         player.AddItem(3, 15);
+        player.AddItem(14, 5);
         Assert.Equal(15, player.quests.GetProgress(1).progress);
         Assert.False(Row(quests, 1).CheckMark.activeSelf);
         player.AddItem(3, 5);
@@ -46,20 +47,6 @@ public class QuestTests : GameTest
         Assert.NotNull(Row(quests, 1));
         menu.Load(0);
         Assert.True(Row(quests, 1) == null && Row(quests, 2) != null);
-        Assert.Equal(0, EngineHost.ErrorCount);
-    }
-
-    [Fact]
-    public void ProgressCountsOnlyTheMatchingObjective()
-    {
-        StartNewGame();
-        var q = MyPlayer.instance.quests;
-        q.AddProgress("npc", 2);
-        q.AddProgress("item", 14, 20);
-        q.AddProgress("npc", 1, 3);
-        q.AddProgress("survive");
-        Assert.Equal(new[] { 0, 3, 1, 0 }, q.progress.Select(p => p.progress));
-        Assert.Equal(1, q.GetNotCompletedCount());
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 

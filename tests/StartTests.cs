@@ -62,6 +62,15 @@ public class StartTests : GameTest
         Assert.Equal(5, MyPlayer.instance.items.GetItemCountByTemplateId(3));
         Assert.InRange(MyPlayer.instance.stats.GetStatValue(StatEnum.FOOD), 39f, 40f);
         Assert.Equal(5, MyPlayer.instance.quests.GetProgress(1).progress);
+
+        // In the game after a load, a balance change saves the slot; an item change within 30 s of that save does not.
+        EngineHost.Run(menu.time + 0.5f);
+        var moved = UserControlPerson.instance.position += Vector3.right;
+        MyPlayer.instance.balance.golds += 10;
+        MyPlayer.instance.AddItem(3, 1);
+        menu.Show();
+        Assert.Equal(moved, UserControlPerson.instance.position);
+        Assert.Equal(5, MyPlayer.instance.items.GetItemCountByTemplateId(3));
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 }
