@@ -118,29 +118,6 @@ public class QuestTests : GameTest
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 
-    [Fact]
-    public void TutorialQuestRowPaysItsOwnReward()
-    {
-        LoadGame();
-        var menu = Object.FindObjectOfType<PanelMenu>();
-        menu.panelNewGame.NewGame(0);
-        menu.panelNewGame.YesTutorial();
-        EngineHost.Run(menu.time + 0.5f);
-        var quests = menu.saveManager.quests;
-        var gold = MyPlayer.instance.balance.golds;
-        quests.Template.option.ShowGroup(3);
-        EngineHost.Step(2);
-        var row = Row(quests, 0);
-        Assert.True(row.RewardCount.text == "50" && row.CheckMark.activeSelf);
-        Assert.Equal(500f, quests.Content.sizeDelta.y);
-
-        row.GetReward(50);
-        Assert.Equal(gold + 50, MyPlayer.instance.balance.golds);
-        Assert.False(row.gameObject.activeSelf || row.option.gameObject.activeSelf);
-        Assert.Equal(400f, quests.Content.sizeDelta.y);
-        Assert.Equal(0, EngineHost.ErrorCount);
-    }
-
     static int Cleared(PanelMap map)
     {
         return map.Fog.sprite.texture.GetPixels().Count(c => c.a == 0f);

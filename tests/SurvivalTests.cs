@@ -106,9 +106,12 @@ public class SurvivalTests : GameTest
         Assert.InRange(P.items.GetItemCountByTemplateId(20), 2, 3);
         EngineHost.Run(5f);
         Assert.False(deer.gameObject.activeSelf);
+        // Its Skeleton leaves the ragdoll bones where it fell, for three seconds.
+        var bones = Object.FindObjectsOfType<Transform>().Single(t => t.name == "Bones(Clone)");
+        Assert.Equal(deer.transform.position, bones.position);
         P.time += 301;
         EngineHost.Run(5f);
-        Assert.True(deer.gameObject.activeSelf);
+        Assert.True(deer.gameObject.activeSelf && bones == null);
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 

@@ -93,11 +93,13 @@ public class TutorialTests : GameTest
         tc.NextStep();
         EngineHost.Step();
         var row = tc.TutorialQuest.GetComponent<QuestTemplate>();
-        Assert.True(row.gameObject.activeInHierarchy && row.GetRewardButton.interactable);
+        Assert.True(row.gameObject.activeInHierarchy && row.CheckMark.activeSelf && row.RewardCount.text == "50");
+        Assert.Equal(500f, row.Panel.Content.sizeDelta.y);
         float gold = MyPlayer.instance.balance.golds;
         row.GetReward(50);
         Assert.Equal(gold + 50, MyPlayer.instance.balance.golds);
-        Assert.False(menu.panelOption.gameObject.activeSelf);
+        Assert.False(row.gameObject.activeSelf || menu.panelOption.gameObject.activeSelf);
+        Assert.Equal(400f, row.Panel.Content.sizeDelta.y);
         tc.NextStep();
         Assert.Equal(15, Tut.tutorialStep);
 

@@ -169,6 +169,11 @@ public class WorldTests : GameTest
         MyGameManager.useIK = false;
         WorldEvents.UpdateUseIK();
         Assert.False(player.GetComponent<RootMotion.FinalIK.Grounder>().enabled);
+
+        // The cave's mesh is turned inside out, and its collider takes it.
+        var cave = Object.FindObjectOfType<ReverseNormals>().GetComponent<MeshFilter>().mesh;
+        Assert.Equal((Vector3.down, 1, 0), (cave.normals[0], cave.GetTriangles(0)[0], cave.GetTriangles(0)[1]));
+        Assert.Same(cave, Object.FindObjectOfType<ReverseNormals>().GetComponent<MeshCollider>().sharedMesh);
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 
