@@ -119,7 +119,7 @@ public class LootTests : GameTest
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 
-    // Issue 16: an equipment entry of count N gives N items; one taken back from a box gets a free id.
+    // An equipment entry of count N gives N items; one taken back from a box gets a free id.
     [Fact]
     public void CraftedAndRetakenEquipmentEachHaveTheirOwnId()
     {
