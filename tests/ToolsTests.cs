@@ -168,6 +168,7 @@ public class ToolsTests : GameTest
         }
 
         Load("EditorTools");
+        EngineHost.Step();
         Find<SetUniqueIdAnimals>().Set();
         Find<SetUniqueIdChest>().Set();
         Find<SetUniqueIdResources>().Set();
