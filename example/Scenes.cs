@@ -148,6 +148,8 @@ public static partial class Scenes
         fireball.gameObject.SetActive(false);
 
         var canvas = Ui("Canvas", null).transform;
+        ((RectTransform)canvas).sizeDelta = new Vector2(Screen.width, Screen.height);
+        cam.GetComponent<CameraController>().touchInput.canvas = (RectTransform)canvas;
         var hud = Ui("PanelMain", canvas).transform;
         var sliders = Add<SlidersController>(Ui("PanelSliders", hud));
         Add<PanelInteraction>(Ui("PanelInteraction", hud))._player = player;
@@ -174,6 +176,7 @@ public static partial class Scenes
         menu.cameraMain = cam;
         menu.panelMain = hud.gameObject;
         menu.cameraStartRotation = new Vector3(10f, 180f, 0f);
+        menu.cameraEndRotation = new Vector3(0f, 180f, 0f);
         menu.cameraStartPos = new Vector3(0f, 1f, -4f);
         menu.cameraEndPos = new Vector3(0f, 0.5f, -3f);
         menu.time = 1f;

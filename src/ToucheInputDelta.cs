@@ -8,7 +8,7 @@ public class ToucheInputDelta{
 	public float relativeMouseSencity = 200;
 	public RectTransform canvas;
 	public bool isTouch;
-	int touchId;
+	int touchId = -1;
 	float mouseSensity;
 	Vector2 lastPosition;
 	Rect[] noToucheZones;

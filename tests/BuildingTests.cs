@@ -35,7 +35,9 @@ public class BuildingTests : GameTest
     internal static BuildBlock Aim(Vector3 p)
     {
         Transform cam = Camera.main.transform;
-        cam.rotation = Quaternion.LookRotation(p - cam.position);
+        Vector3 look = Quaternion.LookRotation(p - cam.position).eulerAngles;
+        var controller = cam.GetComponent<RootMotion.CameraController>();
+        (controller.x, controller.y) = (look.y, look.x);
         EngineHost.Step(3);
         BuildBlockMoving moving = Object.FindObjectOfType<BuildBlockMoving>();
         return moving == null ? null : moving.buildBlock;

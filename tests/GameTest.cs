@@ -40,13 +40,26 @@ public abstract class GameTest
         return NewGame(UnityEngine.Object.FindObjectOfType<Survival.Interface.Menu.PanelMenu>(), 0);
     }
 
-    // Holds an axis of the input device (the stick's "Vertical", the look's "Mouse X") at full for the given seconds.
+    // Holds an axis of the input device (the stick's "Vertical") at full for the given seconds.
     protected static void Hold(string axis, float seconds)
     {
         for (int i = 0; i < Math.Round(seconds * 50); i++)
         {
             EngineHost.SetAxis(axis, 1f);
             EngineHost.Step();
+        }
+    }
+
+    // Drags a finger from the given screen point 100 pixels to the right over half a second, then lifts it.
+    protected static void Drag(float x, float y)
+    {
+        var touch = new Touch { fingerId = 0, phase = TouchPhase.Began, position = new Vector2(x, y) };
+        for (int i = 0; i <= 26; i++)
+        {
+            EngineHost.AddTouch(touch);
+            EngineHost.Step();
+            touch.phase = i < 25 ? TouchPhase.Moved : TouchPhase.Ended;
+            touch.position += new Vector2(i < 25 ? 4f : 0f, 0f);
         }
     }
 }

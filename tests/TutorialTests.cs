@@ -29,6 +29,7 @@ public class TutorialTests : GameTest
         Assert.False(tc.targetUI.gameObject.activeSelf);
         Assert.Equal(step + 1, Tut.tutorialStep);
         // A tap on the target selects it, each further tap acts on it.
+        BuildingTests.Aim(target + Vector3.up * 0.9f);
         var tap = new PointerEventData { position = Camera.main.WorldToScreenPoint(target + Vector3.up * 0.9f) };
         var interaction = Object.FindObjectOfType<PanelInteraction>();
         for (int i = 0; i < 10 && Tut.tutorialStep == step + 1; i++)
@@ -52,7 +53,10 @@ public class TutorialTests : GameTest
         Assert.Equal(0, Tut.tutorialStep);
         Assert.False(tc.BtnAction.activeSelf);
         var start = ucp.position;
-        Hold("Mouse X", 0.5f);
+        // A drag that begins over the joystick's lower-left zone does not look around.
+        Drag(50f, 50f);
+        Assert.Equal(0, Tut.tutorialStep);
+        Drag(Screen.width / 2f, Screen.height / 2f);
         Assert.Equal(1, Tut.tutorialStep);
         Hold("Vertical", 0.5f);
         Assert.Equal(2, Tut.tutorialStep);
@@ -145,7 +149,7 @@ public class TutorialTests : GameTest
         menu.panelNewGame.YesTutorial();
         EngineHost.Run(menu.time + 0.5f);
         Assert.True(tc.gameObject.activeSelf && !tc.BtnAction.activeSelf);
-        Hold("Mouse X", 0.5f);
+        Drag(Screen.width / 2f, Screen.height / 2f);
         Hold("Vertical", 0.5f);
         Assert.Equal(2, Tut.tutorialStep);
         Assert.True(tc.targetUI.gameObject.activeSelf);

@@ -26,8 +26,18 @@ public class WorldTests : GameTest
         s.SliderSound();
         s.sliderMusic.value = 0.2f;
         s.SliderMusic();
-        s.sliderSensitivity.value = 1f;
-        s.SliderSensitivity();
+        // The same drag turns the camera ten times as far at sensitivity 10 as at 1.
+        var camera = Object.FindObjectOfType<RootMotion.CameraController>();
+        float[] turns = new float[2];
+        for (int i = 0; i < 2; i++)
+        {
+            s.sliderSensitivity.value = i;
+            s.SliderSensitivity();
+            float x = camera.x;
+            Drag(Screen.width / 2f, Screen.height / 2f);
+            turns[i] = camera.x - x;
+        }
+        Assert.Equal(10f, turns[1] / turns[0], 3);
         s.toggleFog.isOn = false;
         s.ToggleFog();
         s.toggleAutoTarget.isOn = false;

@@ -1,28 +1,47 @@
-// Stand-in for the RootMotion (Final IK) camera, demo character, grounder and solver components: the camera turns with
-// the look axes, the character walks and jumps by its UserControlPerson's state; the rest hold values.
+// Stand-in for the RootMotion (Final IK) camera, demo character, grounder and solver components: the camera turns by a
+// touch drag (the game's ToucheInputDelta) at the settings' sensitivity, the character walks and jumps by its
+// UserControlPerson's state; the rest hold values.
 using UnityEngine;
 
 namespace RootMotion
 {
     public class CameraController : MonoBehaviour
     {
+        public ToucheInputDelta touchInput = new ToucheInputDelta();
         public bool RotateNow;
         public float x;
         public float y;
+        private float sensitivity;
 
         public void UpdateValue()
         {
         }
 
-        // The device's look axes turn the camera, a degree a unit: yaw about the world up, pitch about its own right.
+        private void Start()
+        {
+            touchInput.Init();
+            sensitivity = MyGameManager.cameraSesitivity;
+            Events.instance.AddListener<EventCameraSesitivity>(ListenerCameraSesitivity);
+        }
+
+        private void OnDestroy()
+        {
+            Events.instance.RemoveListener<EventCameraSesitivity>(ListenerCameraSesitivity);
+        }
+
+        private void ListenerCameraSesitivity(EventCameraSesitivity e)
+        {
+            sensitivity = e.sesitivity;
+        }
+
+        // A drag on the screen turns yaw x and pitch y by its delta times the camera sensitivity; the rotation is set from them.
         private void Update()
         {
-            float dx = Input.GetAxis("Mouse X"), dy = Input.GetAxis("Mouse Y");
-            RotateNow = dx != 0f || dy != 0f;
-            if (RotateNow)
-            {
-                transform.rotation = Quaternion.AngleAxis(dx, Vector3.up) * transform.rotation * Quaternion.AngleAxis(-dy, Vector3.right);
-            }
+            Vector2 delta = touchInput.GetTouchDelta() * sensitivity;
+            RotateNow = delta != Vector2.zero;
+            x += delta.x;
+            y -= delta.y;
+            transform.rotation = Quaternion.Euler(y, x, 0f);
         }
     }
 
