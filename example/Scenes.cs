@@ -147,9 +147,9 @@ public static partial class Scenes
         var fireball = Add<Fireboll>(new GameObject("Fireboll"));
         fireball.gameObject.SetActive(false);
 
-        var canvas = Ui("Canvas", null).transform;
-        ((RectTransform)canvas).sizeDelta = new Vector2(Screen.width, Screen.height);
-        cam.GetComponent<CameraController>().touchInput.canvas = (RectTransform)canvas;
+        var canvas = (RectTransform)Ui("Canvas", null).transform;
+        canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+        cam.GetComponent<CameraController>().touchInput.canvas = canvas;
         var hud = Ui("PanelMain", canvas).transform;
         var sliders = Add<SlidersController>(Ui("PanelSliders", hud));
         Add<PanelInteraction>(Ui("PanelInteraction", hud))._player = player;
