@@ -112,10 +112,13 @@ public static partial class Scenes
         ucp.modelThird = Go("ModelThird", player.transform);
         ucp.AnimatorFirst = ucp.modelFirst.AddComponent<Animator>();
         ucp.AnimatorThird = ucp.modelThird.AddComponent<Animator>();
+        ucp.FirePointThird = Go("FirePointThird", player.transform).transform;
+        ucp.FirePointThird.localPosition = new Vector3(0.3f, 1.4f, 0.5f);
         var skillsFx = player.GetComponent<PlayerSkillsEnable>();
         skillsFx.charge = Arr<ParticleSystem>(player.transform, "Charge", 3);
         skillsFx.particles = Arr<ParticleSystem>(player.transform, "Particles", 3);
         var target = Add<AutoTarget>(Go("AutoTarget", player.transform));
+        target.gameObject.layer = 2;
         var sphere = target.gameObject.AddComponent<SphereCollider>();
         sphere.isTrigger = true;
         sphere.radius = 4f;
@@ -176,7 +179,6 @@ public static partial class Scenes
         menu.cameraMain = cam;
         menu.panelMain = hud.gameObject;
         menu.cameraStartRotation = new Vector3(10f, 180f, 0f);
-        menu.cameraEndRotation = new Vector3(0f, 180f, 0f);
         menu.cameraStartPos = new Vector3(0f, 1f, -4f);
         menu.cameraEndPos = new Vector3(0f, 0.5f, -3f);
         menu.time = 1f;

@@ -31,14 +31,17 @@ public class BuildingTests : GameTest
         return GetSpawnPoint.GetPoint() + new Vector3(x, 0f, z);
     }
 
-    // Turns the camera to look at p and steps, so the ghost follows; returns the ghost.
+    // Turns the camera to look at p over a few frames, as it moves while it turns, so the ghost follows; returns the ghost.
     internal static BuildBlock Aim(Vector3 p)
     {
         Transform cam = Camera.main.transform;
-        Vector3 look = Quaternion.LookRotation(p - cam.position).eulerAngles;
         var controller = cam.GetComponent<RootMotion.CameraController>();
-        (controller.x, controller.y) = (look.y, look.x);
-        EngineHost.Step(3);
+        for (int i = 0; i < 5; i++)
+        {
+            Vector3 look = Quaternion.LookRotation(p - cam.position).eulerAngles;
+            (controller.x, controller.y) = (look.y, look.x);
+            EngineHost.Step();
+        }
         BuildBlockMoving moving = Object.FindObjectOfType<BuildBlockMoving>();
         return moving == null ? null : moving.buildBlock;
     }

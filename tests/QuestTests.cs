@@ -69,14 +69,17 @@ public class QuestTests : GameTest
         var skills = menu.saveManager.skillsController;
         skills.SkillButtonClick(0);
         Assert.True(skills.goAim.activeSelf);
-        EngineHost.Run(0.9f);
+        EngineHost.Run(0.8f);
         var fireball = skills.FirebollObject.transform;
         Assert.False(fireball.gameObject.activeSelf);
+        // The view aims at a wolf 8 m ahead, away from the altar; the fireball leaves the hand that way.
+        var wolf = Object.FindObjectsOfType<AnimalObject>().First(a => a.name == "Wolf").transform;
+        wolf.position = UserControlPerson.instance.position - new Vector3(0f, 0f, 8f);
+        BuildingTests.Aim(wolf.position + Vector3.up * 0.8f);
         EngineHost.Run(0.2f);
         Assert.True(fireball.gameObject.activeSelf);
         Assert.InRange(MyPlayer.instance.stats.GetStatValue(StatEnum.ENERGY), 850f, 860f);
-        Object.FindObjectsOfType<AnimalObject>().First(a => a.name == "Deer").transform.position = fireball.position + fireball.forward * 3f;
-        EngineHost.Run(0.5f);
+        EngineHost.Run(1f);
         Assert.True(!fireball.gameObject.activeSelf && MyPlayer.instance.Kills == 1);
         var fx = UserControlPerson.instance.GetComponent<PlayerSkillsEnable>();
         Assert.True(fx.charge[0].isPlaying && fx.particles[0].isPlaying);

@@ -232,6 +232,20 @@ public class SurvivalTests : GameTest
     public void PlayerControl()
     {
         NewGame();
+        // The camera starts behind the head, looking the player's way; a drag carries it around the head, still looking
+        // past it at the same distance; turning the player alone leaves the view.
+        Transform cam = Camera.main.transform, head = cam.parent;
+        Assert.True(Vector3.Dot(cam.forward, U.transform.forward) > 0.99f && Vector3.Dot(cam.position - head.position, U.transform.forward) < -2.9f);
+        Vector3 before = cam.position;
+        Drag(Screen.width / 2f, Screen.height / 2f);
+        Vector3 toHead = head.position - cam.position;
+        Assert.True((cam.position - before).magnitude > 1f);
+        Assert.Equal(3f, Vector3.Dot(toHead, cam.forward), 3);
+        Vector3 view = cam.forward;
+        U.rotation *= Quaternion.Euler(0f, 90f, 0f);
+        EngineHost.Step();
+        Assert.True((cam.forward - view).magnitude < 0.001f && (head.position - cam.position - toHead).magnitude < 0.001f);
+
         var pad = Object.FindObjectOfType<JoystickController>();
         pad.SpeedButtonSwith();
         Assert.True(P.SpeedMultiplier == 2f && U.isRunning && U.speedEnabled.enabled);
@@ -270,7 +284,7 @@ public class SurvivalTests : GameTest
 
     static void Tap(Transform target)
     {
-        Camera.main.transform.LookAt(target.position);
+        BuildingTests.Aim(target.position);
         Panel.OnPointerDown(new PointerEventData { position = new Vector2(Screen.width / 2f, Screen.height / 2f) });
     }
 }

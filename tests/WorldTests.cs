@@ -68,7 +68,12 @@ public class WorldTests : GameTest
         Assert.Equal(2, EngineHost.OpenedUrls.Count);
 
         s.SaveAndExit();
+        EngineHost.Step();
         Assert.True(menu.gameObject.activeSelf);
+        // The menu shows the player from the front, at its start rotation.
+        Transform cam = Camera.main.transform, player = UserControlPerson.instance.transform;
+        Vector3 look = player.rotation * Quaternion.Euler(menu.cameraStartRotation) * Vector3.forward;
+        Assert.True((cam.forward - look).magnitude < 0.001f && Vector3.Dot(cam.position - player.position, player.forward) > 3f);
 
         // A new run of the scene finds every setting kept.
         LoadGame();

@@ -1,5 +1,5 @@
-// Stand-in for the RootMotion (Final IK) camera, demo character, grounder and solver components: the camera turns by a
-// touch drag (the game's ToucheInputDelta) at the settings' sensitivity, the character walks and jumps by its
+// Stand-in for the RootMotion (Final IK) camera, demo character, grounder and solver components: the camera turns its
+// pivot by a touch drag (the game's ToucheInputDelta) at the settings' sensitivity, the character walks and jumps by its
 // UserControlPerson's state; the rest hold values.
 using UnityEngine;
 
@@ -13,8 +13,12 @@ namespace RootMotion
         public float y;
         private float sensitivity;
 
+        // Takes yaw and pitch from the pivot, where the menu's tween left it.
         public void UpdateValue()
         {
+            Vector3 angles = transform.parent.eulerAngles;
+            x = angles.y;
+            y = angles.x;
         }
 
         private void Start()
@@ -34,14 +38,18 @@ namespace RootMotion
             sensitivity = e.sesitivity;
         }
 
-        // A drag on the screen turns yaw x and pitch y by its delta times the camera sensitivity; the rotation is set from them.
+        // A drag on the screen turns yaw x and pitch y by its delta times the camera sensitivity. Outside the menu the
+        // pivot at the player's head (the parent) takes its world rotation from them, so the camera circles the head.
         private void Update()
         {
             Vector2 delta = touchInput.GetTouchDelta() * sensitivity;
             RotateNow = delta != Vector2.zero;
             x += delta.x;
             y -= delta.y;
-            transform.rotation = Quaternion.Euler(y, x, 0f);
+            if (!MyPlayer.instance.inMenu)
+            {
+                transform.parent.rotation = Quaternion.Euler(y, x, 0f);
+            }
         }
     }
 
