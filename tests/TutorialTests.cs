@@ -29,8 +29,9 @@ public class TutorialTests : GameTest
         Assert.False(tc.targetUI.gameObject.activeSelf);
         Assert.Equal(step + 1, Tut.tutorialStep);
         // A tap on the target selects it, each further tap acts on it.
-        BuildingTests.Aim(target + Vector3.up * 0.9f);
-        var tap = new PointerEventData { position = Camera.main.WorldToScreenPoint(target + Vector3.up * 0.9f) };
+        Vector3 aim = target + Vector3.up * 0.9f;
+        BuildingTests.Aim(aim);
+        var tap = new PointerEventData { position = Camera.main.WorldToScreenPoint(aim) };
         var interaction = Object.FindObjectOfType<PanelInteraction>();
         for (int i = 0; i < 10 && Tut.tutorialStep == step + 1; i++)
         {
