@@ -26,6 +26,7 @@ public class AnimalObject : UniqueObject
     public override void Show()
     {
         StopAllCoroutines();
+        CancelInvoke();
         gameObject.SetActive(true);
         SetCollider(true);
         if (animalController != null)

@@ -82,7 +82,7 @@ public class AverageFPS : MonoBehaviour
         {
             return;
         }
-        cameraDistance = cameraDistance + (_step * STEP_CAMERA);
+        cameraDistance = Mathf.Clamp(cameraDistance + (_step * STEP_CAMERA), MyGameManager.MinCameraDistance, MyGameManager.MaxCameraDistance);
         SetCameraDistance(cameraDistance);
     }
 
@@ -143,7 +143,7 @@ public class AverageFPS : MonoBehaviour
 
     private void SetSkyCamNearClipPlane(float cameraDistance)
     {
-        if (skyCamera == null || !skyCamera.gameObject.activeSelf)
+        if (mainCamera && (skyCamera == null || !skyCamera.gameObject.activeSelf))
         {
             Transform _cameraSkyTransform = mainCamera.transform.FindChild("CameraSky");
             if (_cameraSkyTransform)

@@ -78,8 +78,12 @@ public class BannerLoader : MonoBehaviour {
             yield break;
         }
 
-        while (!thisBanner.IsLoading) {
+        if (!thisBanner.IsLoading) {
             yield return LoadImage(thisBanner);
+        }
+        if (!thisBanner.IsLoading) {
+            CloseBanner();
+            yield break;
         }
         isShow = true;
 
@@ -107,6 +111,7 @@ public class BannerLoader : MonoBehaviour {
             banner.appSprite = Sprite.Create(imageURLWWW.texture, new Rect(0, 0, 1280, 720), Vector2.zero);
             banner.IsLoading = true;
         }
+        imageURLWWW.Dispose();
         yield return null;
 	}
 

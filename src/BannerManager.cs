@@ -54,6 +54,7 @@ public class BannerManager : MonoBehaviour {
             }
             isInit = true;
         }
+        w.Dispose();
     }
 
     public MyBanner GetBanner()

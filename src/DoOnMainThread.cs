@@ -32,7 +32,11 @@ public class DoOnMainThread : MonoBehaviour {
                 while (DoOnMainThread.ExecuteOnMainThread.Count > 0) {
                     var action = ExecuteOnMainThread.Dequeue();
                     if (action != null) {
-                        action();
+                        try {
+                            action();
+                        } catch (Exception e) {
+                            Debug.LogError(e);
+                        }
                     } else {
                         MyDebug.LogError("DoOnMainThread action == null");
                     }

@@ -42,6 +42,7 @@ public class LoadImageFromVK : MonoBehaviour
         {
             callback(string.Empty);
         }
+        w.Dispose();
     }
 
 
@@ -81,6 +82,7 @@ public class LoadImageFromVK : MonoBehaviour
         {
             callback(null);
         }
+        imageURLWWW.Dispose();
     }
 
     public void GetTexture(Action<Texture2D> callback) 

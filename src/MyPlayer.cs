@@ -214,7 +214,7 @@ public class MyPlayer
 
         for (int i = 0; i < listItems.Count; i++)
         {
-            if (items.Items.Count + 1 <= bag.size)
+            if (ChackAddItem(listItems[i].itemTemplateId, listItems[i].itemCount))
             {
                 ItemTemplate itemTemplate = ParseObjects.instance.items.GetTemplateById(listItems[i].itemTemplateId);
                 if (itemTemplate.properties.is_for_equip)
@@ -692,8 +692,6 @@ public class MyPlayer
             List<ResourceAddItem> addItems = animals.AddItem(animal.template);
             AddItem(addItems);
         }
-
-        UpdateDurabilityWeapon(-1);
     }
     //---------------------
     // Attack

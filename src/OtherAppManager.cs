@@ -58,6 +58,7 @@ public class OtherAppManager : MonoBehaviour {
             }
             isInit = true;
         }
+        w.Dispose();
     }
 
     private bool DontDestroyOnLoad()

@@ -59,6 +59,7 @@ public class PanelOtherAppsSlotTemplate : MonoBehaviour {
                 callback(newSprite);
             }
         }
+        imageURLWWW.Dispose();
     }
 
     private void SetImage(Sprite sprite)

@@ -169,6 +169,8 @@ public class PlayerItemsColection
     {
         foreach (var item in Items)
         {
+            if (item.itemInfo == null)
+                continue;
             foreach (var action in item.itemInfo.actions)
             {
                 if(action.stat == stat)

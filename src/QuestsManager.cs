@@ -81,7 +81,7 @@ public class QuestsManager
     public void SetProgressCompleted(int id, bool value) {
         var quest = GetProgress(id);
         if (quest == null) return;
-        quest.completed = true;
+        quest.completed = value;
     }
 
     /// <summary>

@@ -169,7 +169,7 @@ public class SkillsController : MonoBehaviour {
     }
 
     public void SkillButtonClick(int num) {
-        var energy = MyPlayer.instance.stats.GetStatValue(StatEnum.ENERGY);
+        var energy = MyPlayer.instance.stats.GetStatValue(StatEnum.ENERGY) - (this.castFB ? MyPlayer.instance.skills.GetSkillEnergy(SkillsEnum.Fireboll) : 0);
         switch (num) {
             // Case numbers are button indices: 0 fireball, 1 heal, 2 speed. Energy is only checked
             // against the cost here.

@@ -8,7 +8,7 @@ public class SplashScreen : MonoBehaviour
 
     void Start()
     {
-        Load();
+        Invoke("Load", delay);
     }
 
     void Load()

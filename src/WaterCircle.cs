@@ -15,7 +15,7 @@ private Vector3 pos;
 	
 void FixedUpdate () {
 	tr.position = new Vector3(player.position.x,35f,player.position.z);//Следовать за игроком
-    if(tr.position.y <= 39){//если круги воды видны
+    if(player.position.y <= 39){//если круги воды видны
        if(!ps.isPlaying) ps.Play();//запусить систему частиц
     }else{//если нет
       if(ps.isPlaying)ps.Stop();//Остановить

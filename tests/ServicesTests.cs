@@ -34,9 +34,13 @@ public class ServicesTests : GameTest
         worker.Join();
         BuildSettings.isDebug = false;
         Assert.DoesNotContain("from a worker", output.ToString());
+        // An action that throws is printed, and the queue goes on.
+        DoOnMainThread.AddAction(() => throw new InvalidOperationException("broken"));
+        DoOnMainThread.AddAction(() => Debug.Log("after the broken one"));
         EngineHost.Run(0.2f);
         Console.SetOut(console);
         Assert.Contains("from a worker", output.ToString());
-        Assert.Equal(0, EngineHost.ErrorCount);
+        Assert.Contains("after the broken one", output.ToString());
+        Assert.Equal(1, EngineHost.ErrorCount);
     }
 }

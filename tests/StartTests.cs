@@ -9,6 +9,7 @@ public class StartTests : GameTest
     public void SplashLoadsTheLoaderWhichLoadsGameAndShowsMenu()
     {
         SceneManager.LoadScene("Splash");
+        EngineHost.Run(3f);
         EngineHost.Step(2);
         Assert.NotNull(Object.FindObjectOfType<DownloadObbExample>());
         EngineHost.Run(3f);

@@ -89,6 +89,15 @@ public class SurvivalTests : GameTest
 
         Tap(Obj<ResourceObject>(1000010).transform);
         Assert.Same(Panel.spSword, Icon);
+
+        // The auto target picks the stone again; a chest's taps then open the chest and leave the stone alone.
+        EngineHost.Run(1f);
+        Assert.Same(Panel.spKirk, Icon);
+        var chest = Object.FindObjectsOfType<LootChest>().First(c => c.typeId == 1).transform;
+        Tap(chest);
+        Tap(chest);
+        EngineHost.Run(1.2f);
+        Assert.True(P.inMenu && Hp.sliderHP.value == 58f / 60f);
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 
@@ -103,6 +112,8 @@ public class SurvivalTests : GameTest
         Assert.True(Hp.textName.text == "Deer" && Hp.sliderHP.value == 0.5f);
         Act();
         Assert.True(P.Kills == 1 && P.quests.GetProgress(2).progress == 1 && Icon == Panel.spSword);
+        // Each of the two hits wears the pike once.
+        Assert.Equal(118, P.items.GetItemsTemplateId(1004000)[0].itemDurability);
         Assert.InRange(P.items.GetItemCountByTemplateId(20), 2, 3);
         EngineHost.Run(5f);
         Assert.False(deer.gameObject.activeSelf);

@@ -79,6 +79,13 @@ public class ToolsTests : GameTest
         EngineHost.Step(5);
         Assert.NotNull(Find<PanelMenu>());
         Assert.Equal(0, EngineHost.ErrorCount);
+
+        // A banner whose image cannot be had closes, and the next scene loads.
+        Find<BannerManager>().Banners.ForEach(b => { b.IsLoading = false; b.imageURL += ".missing"; });
+        Load("Banner");
+        EngineHost.Run(0.5f);
+        Assert.NotNull(Find<PanelMenu>());
+        Assert.Equal(1, EngineHost.ErrorCount);
     }
 
     [Fact]
@@ -144,6 +151,12 @@ public class ToolsTests : GameTest
         EngineHost.Run(3f);
         Assert.Equal(Object.FindObjectsOfType<ResourceObject>().Length + 1, spawn.objects.Count);
         Assert.False(spawn.objects.Find(o => o.uniqueId == id).gameObject.activeSelf);
+
+        // A world under one cell across is one cell.
+        var small = new WorldToCellPointCollection { StaticObjects = new[] { new Vector3(0f, 0f, 0f), new Vector3(100f, 0f, 100f) }.Select(p => new WorldStaticObjectTemplate("Bush", p, Quaternion.identity, Vector3.one)).ToArray() };
+        small.FindvPoint();
+        small.InitSize();
+        Assert.Equal(new Vector3(100f, 0f, 100f), small.GetPosition(small.GetCell(new Vector3(90f, 0f, 90f))));
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 
@@ -192,6 +205,9 @@ public class ToolsTests : GameTest
         var planted = island.newTestParent.GetComponentsInChildren<Transform>().Skip(1);
         Assert.NotEmpty(planted);
         Assert.All(planted, t => Assert.True(t.name == "Palm" && t.position.y == 1f && Mathf.Abs(t.position.x) < 40f));
+        // The last row and column of cells are planted too.
+        Assert.Contains(planted, t => t.position.x > 14f);
+        Assert.Contains(planted, t => t.position.z > 14f);
 
         var check = Find<ChechPosition>();
         check.Check();

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly Task<byte[]> request;
@@ -89,6 +89,12 @@ namespace UnityEngine
                 Texture2D tex = new Texture2D(2, 2);
                 return tex.LoadImage(bytes) ? tex : null;
             }
+        }
+
+        // Lets go of the downloaded bytes.
+        public void Dispose()
+        {
+            data = null;
         }
     }
 }

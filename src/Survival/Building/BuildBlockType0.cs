@@ -25,9 +25,9 @@ namespace Survival.Building
         {
             Vector3 newPos = Pos;
 
-            newPos.x = blockSize.x * (int)(newPos.x / blockSize.x);
-            newPos.y = blockSize.y * (int)((newPos.y + blockSize.y / 2) / blockSize.y);
-            newPos.z = blockSize.z * (int)(newPos.z / blockSize.z);
+            newPos.x = blockSize.x * Mathf.FloorToInt(newPos.x / blockSize.x);
+            newPos.y = blockSize.y * Mathf.FloorToInt((newPos.y + blockSize.y / 2) / blockSize.y);
+            newPos.z = blockSize.z * Mathf.FloorToInt(newPos.z / blockSize.z);
 
             if (clickObject && clickObject.name.Contains("Floor"))
             {

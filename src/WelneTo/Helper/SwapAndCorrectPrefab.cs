@@ -21,6 +21,7 @@ namespace WelneTo.Helper
                 obj.transform.localScale = newObj.transform.localScale;
                 obj.transform.position = newObj.transform.position - delta;
                 obj.transform.rotation = newObj.transform.rotation;
+                GameObject.DestroyImmediate(newObj.gameObject);
             }
         }
     }

@@ -19,6 +19,7 @@ namespace WelneTo.Helper
                 obj.transform.position = t.transform.position;
                 obj.transform.rotation = t.transform.rotation;
                 obj.transform.localScale = t.transform.localScale;
+                GameObject.DestroyImmediate(t.gameObject);
             }
         }
     }

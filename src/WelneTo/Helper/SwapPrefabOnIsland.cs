@@ -54,9 +54,9 @@ namespace WelneTo.Helper
                 poligon[i] = PoligonParent.GetChild(i).position;
             }
 
-            for (int i = 0; i < cellCount - 1; i++)
+            for (int i = 0; i < cellCount; i++)
             {
-                for (int j = 0; j < cellCount - 1; j++)
+                for (int j = 0; j < cellCount; j++)
                 {
                     Vector3 cellCenterPoint;
                     cellCenterPoint.x = pointLD.x + dX * i + dX / 2;
@@ -103,7 +103,7 @@ namespace WelneTo.Helper
 
                         SetOnTerrain SetOnTerrainScript = newObj.AddComponent<SetOnTerrain>();
                         SetOnTerrainScript.Set(false);
-                        GameObject.Destroy(SetOnTerrainScript);
+                        GameObject.DestroyImmediate(SetOnTerrainScript);
 
                         newObj.SetActive(true);
                     }
@@ -158,6 +158,10 @@ namespace WelneTo.Helper
             else if (color.b >= color.r && color.b >= color.g && color.b >= color.a)
             {
                 channel = "B";
+            }
+            else
+            {
+                channel = "A";
             }
 
             return channel;

@@ -45,7 +45,7 @@ namespace BelnoFen.Game.Utility.WorldCell
         public  void InitSize()
         {
             int val = (int)(vPointRU.x - vPointLD.x + (vPointRU.z - vPointLD.z)) / 2 ;
-            cellCount    = val / 250;// размер ячейки
+            cellCount    = Mathf.Max(1, val / 250);// размер ячейки
                       
             vDelta.x = (vPointRU.x - vPointLD.x) / cellCount;
             vDelta.y = (vPointRU.y - vPointLD.y) / cellCount;

@@ -41,7 +41,7 @@ namespace Survival.Interface.Game.Inventory
 				}
 			}
 
-			if(MyPlayer.instance.tutorial.tutorialQuest == false && MyPlayer.instance.tutorial.SelectItemId == panelInventory.selectItem.itemInfo.itemId)
+			if(MyPlayer.instance.tutorial.tutorialQuest == false && panelInventory.selectItem != null && MyPlayer.instance.tutorial.SelectItemId == panelInventory.selectItem.itemInfo.itemId)
 			{
 				WorldEvents.TutorialNextStep();
 			}

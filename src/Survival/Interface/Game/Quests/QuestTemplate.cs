@@ -32,7 +32,7 @@ namespace Survival.Interface.Game.Quests
                 }
                 else
                 {
-                    SetQuest(0, Localization.GetText("#QuestTutorial"), 50, true);
+                    SetQuest(0, "#QuestTutorial", 50, true);
                     Panel.Content.sizeDelta += new Vector2(0, 100);
                 }
             }

@@ -60,6 +60,12 @@ namespace Survival.Interface.Game.Tutorial
 			}
 		}
 
+		void OnDisable()
+		{
+			Events.instance.RemoveListener<EventTutorialNextStep>(ListenerTutorialNextStep);
+			Events.instance.RemoveListener<EventTargetFind>(ListenerTargetFind);
+		}
+
 		void Update()
 		{
 			if(MyPlayer.instance.tutorial.CanSkip)
