@@ -67,8 +67,7 @@ public class SaveLoad
 		using (FileStream fs = new FileStream(path, FileMode.Open))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			SaveLoad load = bf.Deserialize(fs) as SaveLoad;
-			return load;
+			return bf.Deserialize(fs) as SaveLoad;
 		}
 	}
 
@@ -220,9 +219,7 @@ public class SaveLoad
         Texture2D tex2D = new Texture2D(Screen.width, Screen.height);
         tex2D.LoadImage(bytes);
 
-        Sprite sprite = Sprite.Create(tex2D, new Rect(0.0f, 0.0f, tex2D.width, tex2D.height), new Vector2(0.5f, 0.5f));
-
-        return sprite;
+        return Sprite.Create(tex2D, new Rect(0.0f, 0.0f, tex2D.width, tex2D.height), new Vector2(0.5f, 0.5f));
 	}
 
 
