@@ -182,15 +182,13 @@ public class AnimalController : MonoBehaviour
     private void MoveToRandomPoint()
     {
         navAget.stoppingDistance = stopDist = 0;
-        NavMeshPath rndPath = GetRandomDestination();
-        SetDestination(rndPath);
+        SetDestination(GetRandomDestination());
     }
 
     private void MoveToPoint(Vector3 targetPos)
     {
         navAget.stoppingDistance = stopDist = template.properties.stopping_distance;
-        NavMeshPath rndPath = GetDestination(targetPos);
-        SetDestination(rndPath);
+        SetDestination(GetDestination(targetPos));
     }
 
     private void SetDestination(NavMeshPath newPath)
