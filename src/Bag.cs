@@ -5,7 +5,7 @@ public class Bag
     const int MIN_SIZE = 25;
     const int COST = 100;
 
-    public int size = 25;
+    public int size = MIN_SIZE;
 
     public int cost
     {
