@@ -818,17 +818,17 @@ public class MyPlayer
 
         save.SetTime(time);
         save.SetCycle(TOD_Sky.Instance.Cycle.DateTime);
-        TOD_Weather tOD_Weather = GameObject.FindObjectOfType<TOD_Weather>();
+        TOD_Weather weather = GameObject.FindObjectOfType<TOD_Weather>();
         SaveWeather savew = new SaveWeather();
-        savew.Clouds = tOD_Weather.Clouds;
-        savew.Weather = tOD_Weather.Weather;
-        savew.timer = tOD_Weather.timer;
-        savew.isRainNow = tOD_Weather.isRainNow;
-        savew.changeWeather = tOD_Weather.changeWeather;
-        savew.countWeather = tOD_Weather.countWeather;
-        savew.rainRangeIntensity = tOD_Weather.rainController.Intensity;
-        savew.rainintensity = tOD_Weather.rainController.intensity;
-        savew.rainFogRange = tOD_Weather.rainController.FogRange;
+        savew.Clouds = weather.Clouds;
+        savew.Weather = weather.Weather;
+        savew.timer = weather.timer;
+        savew.isRainNow = weather.isRainNow;
+        savew.changeWeather = weather.changeWeather;
+        savew.countWeather = weather.countWeather;
+        savew.rainRangeIntensity = weather.rainController.Intensity;
+        savew.rainintensity = weather.rainController.intensity;
+        savew.rainFogRange = weather.rainController.FogRange;
         save.SetWeather(savew);
 
         save.TutorialQuest = tutorial.tutorialQuest;
@@ -891,16 +891,16 @@ public class MyPlayer
         time = save.time;
 
         TOD_Sky.Instance.Cycle.DateTime = DateTime.FromBinary(save.Cycle);
-        TOD_Weather tOD_Weather = GameObject.FindObjectOfType<TOD_Weather>();
-        tOD_Weather.Clouds = save.Weather.Clouds;
-        tOD_Weather.Weather = save.Weather.Weather;
-        tOD_Weather.timer = save.Weather.timer;
-        tOD_Weather.isRainNow = save.Weather.isRainNow;
-        tOD_Weather.changeWeather = save.Weather.changeWeather;
-        tOD_Weather.countWeather = save.Weather.countWeather;
-        tOD_Weather.rainController.Intensity = save.Weather.rainRangeIntensity;
-        tOD_Weather.rainController.intensity = save.Weather.rainintensity;
-        tOD_Weather.rainController.FogRange = save.Weather.rainFogRange;
+        TOD_Weather weather = GameObject.FindObjectOfType<TOD_Weather>();
+        weather.Clouds = save.Weather.Clouds;
+        weather.Weather = save.Weather.Weather;
+        weather.timer = save.Weather.timer;
+        weather.isRainNow = save.Weather.isRainNow;
+        weather.changeWeather = save.Weather.changeWeather;
+        weather.countWeather = save.Weather.countWeather;
+        weather.rainController.Intensity = save.Weather.rainRangeIntensity;
+        weather.rainController.intensity = save.Weather.rainintensity;
+        weather.rainController.FogRange = save.Weather.rainFogRange;
 
         diePosition = save.diePosition;
         bedPosition = save.bedPosition;
