@@ -607,10 +607,10 @@ public class MyPlayer
 
         byte action_type = 0;
 
-        int addvalfunction = 1;
+        int damage = 1;
         if (!resourceActions.use_hp)
         {
-            addvalfunction = (int)stats.GetStatValue(StatEnum.ATTACK);
+            damage = (int)stats.GetStatValue(StatEnum.ATTACK);
 
             PlayerItemsTemplate ptItem = items.GetItemInSlot("RightArm");
             if (ptItem != null)
@@ -618,7 +618,7 @@ public class MyPlayer
                 if ((resourceActions.is_stone && !ptItem.itemInfo.properties.is_for_stone) || (resourceActions.is_tree && !ptItem.itemInfo.properties.is_for_tree))
                 {
                     action_type = 1;
-                    addvalfunction = ptItem.itemInfo.getStatValue(StatEnum.ATTACK_ALT);
+                    damage = ptItem.itemInfo.getStatValue(StatEnum.ATTACK_ALT);
                 }
             }
             else
@@ -627,7 +627,7 @@ public class MyPlayer
             }
         }
 
-        if ( resources.DoAction(resourceActions, uniqueObject.tag, selectAction, addvalfunction) )
+        if ( resources.DoAction(resourceActions, uniqueObject.tag, selectAction, damage) )
         {
             List<ResourceAddItem> addItems = new List<ResourceAddItem>();
 
