@@ -841,8 +841,8 @@ public class MyPlayer
         save.DaysCount = daysCount;
         save.isFirst = isFirst;
 
-        save.diePosition = (SerializableVector3)diePosition;
-        save.bedPosition = (SerializableVector3)bedPosition;
+        save.diePosition = diePosition;
+        save.bedPosition = bedPosition;
 
         save.SetPlayer(savePosition, saveRotation);
         save.SetBagSize(bag.size);
