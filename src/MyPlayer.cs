@@ -454,11 +454,11 @@ public class MyPlayer
     //---------------------
     // Equip
     // -----------
-    public void EquipItem(PlayerItemsTemplate item, bool idEqip)
+    public void EquipItem(PlayerItemsTemplate item, bool isEquipped)
     {
         UnEquipItem(item.itemInfo.slot, false);
 
-        items.UpdateItemEquipped(item, idEqip);
+        items.UpdateItemEquipped(item, isEquipped);
         UpdateStats();
     }
 
