@@ -63,7 +63,7 @@ public class LoadImageFromVK : MonoBehaviour
 
         for (int i = 0; i < response.Count; i++)
         {
-            string src = (string)response[i]["src_xxbig"];
+            string src = response[i]["src_xxbig"];
             listURL.Add(src);
         }
         // Status becomes INIT even when the album has no photos; GetTexture then answers null.
