@@ -31,7 +31,7 @@ public class PushController : MonoBehaviour
     public Button CollectButton;
     public Button CloseButton;
     private int currentGold;
-    private int i, t;
+    private int savedDay, rewardDay;
     private bool addingGold;
 
     public void ClosePanel()
@@ -43,8 +43,8 @@ public class PushController : MonoBehaviour
     {
         CollectButton.interactable = false;
         StartCoroutine(AddGold());
-        // t is the 1-based day being offered.
-        Checkmark[t - 1].SetActive(true);
+        // rewardDay is the 1-based day being offered.
+        Checkmark[rewardDay - 1].SetActive(true);
     }
 
     void Start()
@@ -57,10 +57,10 @@ public class PushController : MonoBehaviour
             return;
         }
         
-        i = PlayerPrefs.GetInt("RewardTime", 0);
-        t = i;
+        savedDay = PlayerPrefs.GetInt("RewardTime", 0);
+        rewardDay = savedDay;
 
-        if (i > 0)
+        if (savedDay > 0)
         {
             var delay = NEXT_PUSH;
             timeNext = time + delay;
@@ -72,19 +72,19 @@ public class PushController : MonoBehaviour
             {
                 // Earlier days show as collected; today's checkmark is set when the reward is
                 // taken.
-                Checkmark[j].SetActive(j < t - 1);
+                Checkmark[j].SetActive(j < rewardDay - 1);
                 DayNumber[j].text = Localization.GetText("#Day") + " " + (j + 1);
                 RewardCount[j].text = rewardCount[j].ToString();
             }
             
-            CurrentDay[t - 1].SetActive(true);
+            CurrentDay[rewardDay - 1].SetActive(true);
             currentGold = (int) MyPlayer.instance.balance.golds;
             CurrentGold.text = currentGold.ToString();
 
             // Day 7 wraps back to 1. The next day is saved before collection, so restarting does
             // not offer the same day again.
-            i = i < 7 ? i + 1 : 1;
-            PlayerPrefs.SetInt("RewardTime", i);
+            savedDay = savedDay < 7 ? savedDay + 1 : 1;
+            PlayerPrefs.SetInt("RewardTime", savedDay);
             PlayerPrefs.Save();
             CollectButton.interactable = true;
             // Close stays locked until the gold is credited.
@@ -145,7 +145,7 @@ public class PushController : MonoBehaviour
             this.StopAllCoroutines();
             CurrentGold.rectTransform.localScale = Vector3.one;
             CurrentGold.color = Color.white;
-            MyPlayer.instance.balance.golds += rewardCount[t - 1];
+            MyPlayer.instance.balance.golds += rewardCount[rewardDay - 1];
             currentGold = (int)MyPlayer.instance.balance.golds;
             CurrentGold.text = currentGold.ToString();
             CloseButton.interactable = true;
@@ -158,7 +158,7 @@ public class PushController : MonoBehaviour
         this.addingGold = true;
         // The display counts up in 99 steps of a hundredth: a reward of 300 shows +297, then the
         // real balance replaces it.
-        var tempReward = rewardCount[t - 1] / 100;
+        var tempReward = rewardCount[rewardDay - 1] / 100;
         CurrentGold.rectTransform.localScale = Vector3.one*1.1f;
         CurrentGold.color = new Color(1, 1, 0.5f);
         for (int j = 0; j < 99; j++)
@@ -169,7 +169,7 @@ public class PushController : MonoBehaviour
         }   
         CurrentGold.rectTransform.localScale = Vector3.one;
         CurrentGold.color = Color.white;
-        MyPlayer.instance.balance.golds += rewardCount[t - 1];
+        MyPlayer.instance.balance.golds += rewardCount[rewardDay - 1];
         currentGold = (int)MyPlayer.instance.balance.golds;
         CurrentGold.text = currentGold.ToString();
         CloseButton.interactable = true;
