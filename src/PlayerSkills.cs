@@ -29,8 +29,7 @@ public class PlayerSkills
 
 	public PlayerSkill GetSkill(SkillsEnum skill)
 	{
-	    var intSkill = (int)skill;
-        return skills[intSkill];
+	    return skills[(int)skill];
 	}
 
     #region Get/Set

@@ -65,8 +65,7 @@ public class PlayerStats
 
     public float GetStatValue(StatEnum stat)
     {
-        var res = (int)stat;
-        var outValue = stats[res];
+        var outValue = stats[(int)stat];
 
         switch (stat)
         {
@@ -87,7 +86,6 @@ public class PlayerStats
 
     public void SetStatValue(StatEnum stat, float value)
     {
-        var res = (int)stat;
-        stats[res] = value;
+        stats[(int)stat] = value;
     }
 }
