@@ -278,28 +278,23 @@ public class PlayerItemsColection
     public List<PlayerItemsTemplate> GetItemsTemplateId(int templateId)
     {
 
-        var itemsFind = Items.FindAll(r => (r.itemInfo != null && r.itemInfo.itemId == templateId));
-        return itemsFind;
+        return Items.FindAll(r => (r.itemInfo != null && r.itemInfo.itemId == templateId));
     }
 
     public List<PlayerItemsTemplate> GetItemsType(string type)
     {
-        var itemsFind = Items.FindAll(r => (r.itemInfo != null && r.itemInfo.type == type));
-        return itemsFind;
+        return Items.FindAll(r => (r.itemInfo != null && r.itemInfo.type == type));
     }
 
     public List<PlayerItemsTemplate> GetItemsForSlot(string slot)
     {
-        var itemsFind = Items.FindAll(r => (r.itemInfo != null && r.itemInfo.slot.CompareTo(slot) == 0));
-        return itemsFind;
+        return Items.FindAll(r => (r.itemInfo != null && r.itemInfo.slot.CompareTo(slot) == 0));
     }
 
     public PlayerItemsTemplate GetItemInSlot(string slot)
     {
         var list = GetItemsEqip();
-        var itemsFind = list.Find(r => (r.itemInfo != null && r.itemInfo.slot.CompareTo(slot) == 0));
-
-        return itemsFind;
+        return list.Find(r => (r.itemInfo != null && r.itemInfo.slot.CompareTo(slot) == 0));
     }
 
     public bool GetItemInSlotEqiped(string slot)
@@ -310,20 +305,17 @@ public class PlayerItemsColection
 
     public List<PlayerItemsTemplate> GetItemsEqip()
     {
-        var itemsFind = Items.FindAll(r =>  r.isEquipped);
-        return itemsFind;
+        return Items.FindAll(r =>  r.isEquipped);
     }
 
     public List<PlayerItemsTemplate> GetItemsUneqip()
     {
-        var itemsFind = Items.FindAll(r => !r.isEquipped);
-        return itemsFind;
+        return Items.FindAll(r => !r.isEquipped);
     }
 
     public List<PlayerItemsTemplate> GetItemsForFastInventory()
     {
-        var itemsFind = Items.FindAll(r => r.itemInfo.properties.is_for_use || r.itemInfo.properties.is_for_equip);
-        return itemsFind;
+        return Items.FindAll(r => r.itemInfo.properties.is_for_use || r.itemInfo.properties.is_for_equip);
     }
 }
 

@@ -74,8 +74,7 @@ public class QuestsManager
     }
     
     public QuestProgress GetProgress(int id) {
-        var res = this.progress.Find(x => x.id == id);
-        return res;
+        return this.progress.Find(x => x.id == id);
     }
 
     public void SetProgressCompleted(int id, bool value) {
