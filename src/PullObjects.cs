@@ -123,19 +123,19 @@ public class PullObjects : MonoBehaviour
 
     private Transform GetParent(string name)
     {
-        Transform child = parents.Find(delegate(Transform item) { return item.name == "_" + name; });
+        Transform parent = parents.Find(delegate(Transform item) { return item.name == "_" + name; });
 
-        if (child == null)
+        if (parent == null)
         {
             GameObject obj = new GameObject();
 
             obj.transform.parent = transform;
             obj.name = "_" + name;
 
-            child = obj.transform;
-            parents.Add(child);
+            parent = obj.transform;
+            parents.Add(parent);
         }
 
-        return child;
+        return parent;
     }
 }

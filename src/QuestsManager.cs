@@ -67,8 +67,8 @@ public class QuestsManager
                     if (p.progress >= p.full)
                     {
                         WorldEvents.QuestComplete(p.id);
-                        var temp = ParseObjects.instance.quest.GetTemplate(p.id);
-                        WorldEvents.SystemMsg(Localization.GetText("#QuestComplited") + " \"" + Localization.GetText(temp.text) + "\"");
+                        var template = ParseObjects.instance.quest.GetTemplate(p.id);
+                        WorldEvents.SystemMsg(Localization.GetText("#QuestComplited") + " \"" + Localization.GetText(template.text) + "\"");
                     }
         }
     }

@@ -43,11 +43,11 @@ public class ResourceObject : UniqueObject
 
     void SetSliceAmount(float value)
     {
-        Renderer[] m_Renderer = null;
-        m_Renderer = GetComponents<Renderer>();
-        if (m_Renderer != null)
+        Renderer[] renderers = null;
+        renderers = GetComponents<Renderer>();
+        if (renderers != null)
         {
-            foreach (Renderer s in m_Renderer)
+            foreach (Renderer s in renderers)
             {
                 foreach (Material m in s.materials)
                 {
@@ -56,10 +56,10 @@ public class ResourceObject : UniqueObject
             }
         }
 
-        m_Renderer = GetComponentsInChildren<Renderer>();
-        if (m_Renderer != null)
+        renderers = GetComponentsInChildren<Renderer>();
+        if (renderers != null)
         {
-            foreach (Renderer s in m_Renderer)
+            foreach (Renderer s in renderers)
             {
                 foreach (Material m in s.materials)
                 {

@@ -72,7 +72,7 @@ public class ResourceManager
 
     public List<ResourceAddItem> AddItem(ResourcesAction action, byte weapon)
     {
-        var chColection = UnityEngine.Random.Range(0, 100);
+        var roll = UnityEngine.Random.Range(0, 100);
         var repeatCount = (action.action_count - 1) % repeatChance.Length;
         var repeatChanceWithCount = repeatChance[repeatCount];
 
@@ -101,7 +101,7 @@ public class ResourceManager
         //Уменьшаем в зависимости от количества
         chance *= repeatChanceWithCount;
 
-        bool canAddItem = chance >= chColection;
+        bool canAddItem = chance >= roll;
 
         if (!canAddItem)
         {
