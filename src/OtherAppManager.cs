@@ -41,11 +41,11 @@ public class OtherAppManager : MonoBehaviour {
                 for (int i = 0; i < BannerCount; i++)
                 {
                     var bannerinfo = jsonString[MarketID.ToString()][i];
-                    string appName = (string)bannerinfo["AppName"];
-                    string appDescription = (string)bannerinfo["AppDescription"];
-                    string appURl = (string)bannerinfo["AppURl"];
-                    string appIcon = (string)bannerinfo["AppIcon"];
-                    string appCost = (string)bannerinfo["AppCost"];
+                    string appName = bannerinfo["AppName"];
+                    string appDescription = bannerinfo["AppDescription"];
+                    string appURl = bannerinfo["AppURl"];
+                    string appIcon = bannerinfo["AppIcon"];
+                    string appCost = bannerinfo["AppCost"];
 
                     string number = (i + 1) + ". ";
 

@@ -59,7 +59,7 @@ public class PullObjects : MonoBehaviour
             return null;
         }
 
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         
         obj.SetActive(false);
         obj.name            = name;
