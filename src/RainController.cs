@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class RainController : MonoBehaviour
 {
-    [Range(0, 2000f)]
+    [Range(0, IntensityMax)]
     public float Intensity;
     public Transform Player;
     public AverageFPS AFPS;
