@@ -38,7 +38,7 @@ namespace BelnoFen.Game.Utility.WorldCell
             
         }
 
-        private List<WorldCell> dictResourcesCell = new List<WorldCell>();
+        private List<WorldCell> cells = new List<WorldCell>();
         public List<WorldCell> cellToLoad = new List<WorldCell>();
 
         private void Start()
@@ -55,9 +55,9 @@ namespace BelnoFen.Game.Utility.WorldCell
         public void UpdateCameraDistance()
         {
             cameraDistance = MyGameManager.cameraDistance;
-            if (dictResourcesCell != null)
+            if (cells != null)
             {
-                dictResourcesCell.ForEach(item => { item.SetDistance(cameraDistance);  });
+                cells.ForEach(item => { item.SetDistance(cameraDistance);  });
             }
         }
 
@@ -95,7 +95,7 @@ namespace BelnoFen.Game.Utility.WorldCell
                     cell.SetDistance(cameraDistance);
                     cell.loader = this;
 
-                    dictResourcesCell.Add(cell);
+                    cells.Add(cell);
                 }
 
                 cell = child.GetComponent<WorldCellListStaticObject>();
@@ -127,7 +127,7 @@ namespace BelnoFen.Game.Utility.WorldCell
                     cell.SetDistance(cameraDistance);
                     cell.loader = this;
 
-                    dictResourcesCell.Add(cell);
+                    cells.Add(cell);
                 }
 
                 cell = child.GetComponent<WorldCellListUniqueObject>();
@@ -137,7 +137,7 @@ namespace BelnoFen.Game.Utility.WorldCell
 
         public void UpdateCells()
         {
-            foreach (var item in dictResourcesCell)
+            foreach (var item in cells)
             {
                 item.ChechDistUpdate();
             }
