@@ -13,12 +13,12 @@ namespace SurvivalClient.EditorHelper
 		public void Set()
 		{
 			dicCount = new Dictionary<int, int>();
-			AnimalObject[] resources = GameObject.FindObjectsOfType<AnimalObject>();
-			foreach(AnimalObject resource in resources){
-				int value = DictGetValue(resource.typeId);
+			AnimalObject[] animals = GameObject.FindObjectsOfType<AnimalObject>();
+			foreach(AnimalObject animal in animals){
+				int value = DictGetValue(animal.typeId);
 				value++;
-				resource.uniqueId = maxCount * resource.typeId + value;
-				DictSetVlue(resource.typeId, value);
+				animal.uniqueId = maxCount * animal.typeId + value;
+				DictSetVlue(animal.typeId, value);
 			}
 		}
 		

@@ -13,12 +13,12 @@ namespace SurvivalClient.EditorHelper
 		public void Set()
 		{
 			dicCount = new Dictionary<int, int>();
-			LootChest[] resources = GameObject.FindObjectsOfType<LootChest>();
-			foreach(LootChest resource in resources){
-				int value = DictGetValue(resource.typeId);
+			LootChest[] chests = GameObject.FindObjectsOfType<LootChest>();
+			foreach(LootChest chest in chests){
+				int value = DictGetValue(chest.typeId);
 				value++;
-				resource.uniqueId = maxCount * resource.typeId + value;
-				DictSetVlue(resource.typeId, value);
+				chest.uniqueId = maxCount * chest.typeId + value;
+				DictSetVlue(chest.typeId, value);
 			}
 		}
 		
