@@ -18,35 +18,35 @@ namespace Survival.Interface.Game.Shop
         public Text textCount;
 
         ShopTemplate selectTemplate;
-        int selectItem;
+        int selectIndex;
         List<ShopTemplate> selectItems = new List<ShopTemplate>();
 
         public void Set(List<ShopTemplate> list)
         {
-            selectItem = 0;
+            selectIndex = 0;
             selectItems = list;
-            SetItem(selectItems[selectItem]);
+            SetItem(selectItems[selectIndex]);
             UpdateBtn();
         }
 
         public void btnNextClick()
         {
-            selectItem++;
-            SetItem(selectItems[selectItem]);
+            selectIndex++;
+            SetItem(selectItems[selectIndex]);
             UpdateBtn();
         }
 
         public void btnPrevClick()
         {
-            selectItem--;
-            SetItem(selectItems[selectItem]);
+            selectIndex--;
+            SetItem(selectItems[selectIndex]);
             UpdateBtn();
         }
 
         void UpdateBtn()
         {
-            btnPrev.interactable = selectItem == 0 ? false : true;
-            btnNext.interactable = selectItem == selectItems.Count - 1 ? false : true;
+            btnPrev.interactable = selectIndex == 0 ? false : true;
+            btnNext.interactable = selectIndex == selectItems.Count - 1 ? false : true;
             btnBuy.interactable = selectTemplate == null ? false : (MyPlayer.instance.balance.golds >= selectTemplate.cost);
         }
 
