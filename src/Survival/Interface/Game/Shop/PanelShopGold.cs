@@ -122,11 +122,11 @@ namespace Survival.Interface.Game.Shop
         public void GetFree()
         {
             // The same amount is passed to the ad call and credited when that call returns true.
-            int cr = 50;
-            bool show = MyAppodeal.showRewardedVideo(cr, "Get gold in shop");
+            int reward = 50;
+            bool show = MyAppodeal.showRewardedVideo(reward, "Get gold in shop");
             if (show)
             {
-                MyPlayer.instance.balance.golds += cr;
+                MyPlayer.instance.balance.golds += reward;
                 UpdateCount();
             }
             else
@@ -150,10 +150,10 @@ namespace Survival.Interface.Game.Shop
             while (i >= childObject.Count)
             {
                 GameObject obj = Instantiate(panelTemplateRectTransform.gameObject);
-                RectTransform transform = obj.GetComponent<RectTransform>();
+                RectTransform rectTransform = obj.GetComponent<RectTransform>();
                 obj.SetActive(true);
                 obj.name = "Item_" + i;
-                transform.SetParent(panelContentRectTransform);
+                rectTransform.SetParent(panelContentRectTransform);
                 obj.transform.localScale = Vector3.one;
                 PanelShopSlotTemplate child = obj.GetComponent<PanelShopSlotTemplate>();
                 childObject.Add(child);
