@@ -59,10 +59,10 @@ namespace Survival.Interface.Game.NewItem
 			GameObject o = GameObject.Instantiate (template.gameObject) as GameObject;
 			o.transform.SetParent (template.transform.parent);
 			o.transform.localScale = template.transform.localScale;
-			PanelNewItemSlotTemplate t3 = o.GetComponent<PanelNewItemSlotTemplate>();
-			pullList.Add (t3);
+			PanelNewItemSlotTemplate slot = o.GetComponent<PanelNewItemSlotTemplate>();
+			pullList.Add (slot);
 			
-			return t3;
+			return slot;
 		}
 	}
 }
