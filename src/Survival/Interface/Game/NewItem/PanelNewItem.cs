@@ -56,7 +56,7 @@ namespace Survival.Interface.Game.NewItem
 				}
 			}
 			
-			GameObject o = GameObject.Instantiate (template.gameObject) as GameObject;
+			GameObject o = GameObject.Instantiate (template.gameObject);
 			o.transform.SetParent (template.transform.parent);
 			o.transform.localScale = template.transform.localScale;
 			PanelNewItemSlotTemplate slot = o.GetComponent<PanelNewItemSlotTemplate>();
