@@ -9,8 +9,8 @@ namespace WelneTo.Helper
 		[ContextMenu("Sort")]
 		public void Sort () 
 		{
-			int t = transform.childCount;
-			for(int i= t-1;i>=0;i--){
+			int count = transform.childCount;
+			for(int i= count-1;i>=0;i--){
 				Transform child = transform.GetChild(i);				
 				Transform parent = GetParent(child);
 				if(parent != null)

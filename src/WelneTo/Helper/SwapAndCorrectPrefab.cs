@@ -15,13 +15,13 @@ namespace WelneTo.Helper
             int count = transform.childCount;
             for (int i = count - 1; i >= 0; i--)
             {
-                Transform newObj = transform.GetChild(i);
+                Transform child = transform.GetChild(i);
                 GameObject obj = (GameObject)GameObject.Instantiate(newTemplate);
-                obj.transform.parent = newObj.transform.parent;
-                obj.transform.localScale = newObj.transform.localScale;
-                obj.transform.position = newObj.transform.position - delta;
-                obj.transform.rotation = newObj.transform.rotation;
-                GameObject.DestroyImmediate(newObj.gameObject);
+                obj.transform.parent = child.transform.parent;
+                obj.transform.localScale = child.transform.localScale;
+                obj.transform.position = child.transform.position - delta;
+                obj.transform.rotation = child.transform.rotation;
+                GameObject.DestroyImmediate(child.gameObject);
             }
         }
     }
