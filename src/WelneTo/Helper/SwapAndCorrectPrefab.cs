@@ -16,7 +16,7 @@ namespace WelneTo.Helper
             for (int i = count - 1; i >= 0; i--)
             {
                 Transform child = transform.GetChild(i);
-                GameObject obj = (GameObject)GameObject.Instantiate(newTemplate);
+                GameObject obj = GameObject.Instantiate(newTemplate);
                 obj.transform.parent = child.transform.parent;
                 obj.transform.localScale = child.transform.localScale;
                 obj.transform.position = child.transform.position - delta;

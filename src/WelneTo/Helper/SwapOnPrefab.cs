@@ -13,7 +13,7 @@ namespace WelneTo.Helper
             for (int i = count - 1; i >= 0; i--)
             {
                 Transform t = transform.GetChild(i);
-                GameObject obj = (GameObject)GameObject.Instantiate(Template);
+                GameObject obj = GameObject.Instantiate(Template);
 
                 obj.transform.parent = t.transform.parent;
                 obj.transform.position = t.transform.position;

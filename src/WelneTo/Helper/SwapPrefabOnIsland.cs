@@ -94,7 +94,7 @@ namespace WelneTo.Helper
                             continue;
                         }
 
-                        GameObject newObj = (GameObject)GameObject.Instantiate(Template);
+                        GameObject newObj = GameObject.Instantiate(Template);
                         newObj.name = Template.name;
 
                         newObj.transform.parent = newTestParent;
