@@ -26,8 +26,7 @@ namespace WelneTo.Helper
 		public void Set (bool isRotate) 
 		{
 			SetDefaultUp();
-			List<RaycastHit> listHit = new List<RaycastHit>();
-			listHit = FindPointOnMap();
+			List<RaycastHit> listHit = FindPointOnMap();
 			if(listHit.Count>0){
 				RaycastHit maxYHit = FindMaxY(listHit);
 				if(isRotate)

@@ -127,9 +127,7 @@ namespace WelneTo.Helper
                 int pixelX = (int)(tex.width * hit.textureCoord.x);
                 int pixelY = (int)(tex.height * hit.textureCoord.y);
 
-                Color pixel = tex.GetPixel(pixelX, pixelY);
-
-                return pixel;
+                return tex.GetPixel(pixelX, pixelY);
             }
 
             return Color.clear;
