@@ -125,7 +125,7 @@ public class BuildingTests : GameTest
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 
-    // Issue 3: BuildBlock.FindMaxValue takes the y branch when |y| is the largest.
+    // BuildBlock.FindMaxValue takes the y branch when |y| is the largest.
     [Fact]
     public void PlacedBlockSnapsMostlyUpwardDirectionToY()
     {

@@ -201,7 +201,7 @@ public class LootTests : GameTest
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 
-    // Issue 3: SpawnChestController.Load and ShowDespawed read the chests' despawned list.
+    // SpawnChestController.Load and ShowDespawed read the chests' despawned list.
     [Fact]
     public void EmptiedChestShowsAfterNewGameAndSavedDespawnStaysHiddenAfterLoad()
     {
