@@ -142,7 +142,7 @@ public class SurvivalTests : GameTest
         Assert.Superset(new HashSet<int> { 1, 2, 3 }, states);
         Assert.NotEqual(start, animals.Select(a => a.transform.position));
         var wolf = animals.First(a => a.typeId == 2).transform;
-        for (int i = 0; i < 5000 && wolf.GetComponent<Animator>().GetInteger("State") != 3; i++)
+        for (int i = 0; i < 5000 && wolf.GetComponent<Animator>().GetInteger("State") != (int)AnimalAnimator.AnimState.WALK; i++)
         {
             EngineHost.Step();
         }
