@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class Skeleton : MonoBehaviour
 {
-    private AnimalAnimator aa;
+    private AnimalAnimator animalAnimator;
     public GameObject bones;
 
     void Start()
     {
-        aa = transform.GetComponent<AnimalAnimator>();
+        animalAnimator = transform.GetComponent<AnimalAnimator>();
     }
 
     void OnDisable()
     {
-        if (aa != null && aa.animState == AnimalAnimator.AnimState.DIE)
+        if (animalAnimator != null && animalAnimator.animState == AnimalAnimator.AnimState.DIE)
         {
             GameObject ragdoll = Instantiate(bones, transform.position, transform.rotation) as GameObject;
             ragdoll.SetActive(true);
