@@ -14,7 +14,7 @@ public class Skeleton : MonoBehaviour
     {
         if (animalAnimator != null && animalAnimator.animState == AnimalAnimator.AnimState.DIE)
         {
-            GameObject ragdoll = Instantiate(bones, transform.position, transform.rotation) as GameObject;
+            GameObject ragdoll = Instantiate(bones, transform.position, transform.rotation);
             ragdoll.SetActive(true);
 
             if (transform.name == "SkeletonTwo")
