@@ -34,10 +34,10 @@ public class SceneLoaderVK : MonoBehaviour
         // Pivot at the lower-left corner; the fitter gets the picture's ratio, e.g. 1280x720 gives
         // 1.78.
         backImage.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
-        var ration = backImage.GetComponent<AspectRatioFitter>();
-        if (ration != null)
+        var fitter = backImage.GetComponent<AspectRatioFitter>();
+        if (fitter != null)
         {
-            ration.aspectRatio = (float)tex.width / (float)tex.height;
+            fitter.aspectRatio = (float)tex.width / (float)tex.height;
         }
         StartCoroutine(LoadLevelWithProgress());
     }
