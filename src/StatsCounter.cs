@@ -22,8 +22,8 @@ public class StatsCounter : MonoBehaviour
 
         MyPlayer.instance.AddEnergy(EnergyPerSec*Time.fixedDeltaTime);
         // Food drains 1.5 times faster only when the player is both moving and running.
-        var mathDel = UserControlPerson.instance.isRunning ? 1.5f : 1;
-        mathDel = UserControlPerson.instance.isMovig ? mathDel : 1; 
-        MyPlayer.instance.AddFood(FoodPerSec*Time.fixedDeltaTime * mathDel);
+        var drainMultiplier = UserControlPerson.instance.isRunning ? 1.5f : 1;
+        drainMultiplier = UserControlPerson.instance.isMovig ? drainMultiplier : 1; 
+        MyPlayer.instance.AddFood(FoodPerSec*Time.fixedDeltaTime * drainMultiplier);
     }
 }
