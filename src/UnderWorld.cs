@@ -12,8 +12,8 @@ public class UnderWorld : MonoBehaviour {
             {
                 if (h.collider.tag.CompareTo("Map")==0)
                 {
-                    int dd = (int)Vector3.Distance(h.point, c.transform.position);
-                    if (dd > 10)
+                    int distance = (int)Vector3.Distance(h.point, c.transform.position);
+                    if (distance > 10)
                     {
                         break;
                     }
