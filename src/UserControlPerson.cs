@@ -148,19 +148,19 @@ public class UserControlPerson : MonoBehaviour
 
         // Input is rotated by the full camera rotation. OrthoNormalize against up then strips the
         // pitch so looking down does not slow movement.
-        Vector3 m_CamForward = cam.rotation * new Vector3(h, 0, v).normalized;
+        Vector3 move = cam.rotation * new Vector3(h, 0, v).normalized;
         // Skipped for zero input, which has no direction to project.
-        if (m_CamForward != Vector3.zero)
+        if (move != Vector3.zero)
         {
             Vector3 normal = transform.up;
-            Vector3.OrthoNormalize(ref normal, ref m_CamForward);
+            Vector3.OrthoNormalize(ref normal, ref move);
         }
 
 
         // pass all parameters to the character control script
         float scl = isRunning ? 1f : 0.7f;
         // Walking is 0.7 of running, so a full stick while walking gives a move length of 0.7.
-        state.move = m_CamForward * scl;
+        state.move = move * scl;
         // Look target is a point 100 units ahead along the camera's forward axis.
         state.lookPos = transform.position + cam.forward * 100;
 
