@@ -273,10 +273,10 @@ public class UserControlPerson : MonoBehaviour
     public void SwitchWeaponType()
     {
         // Empty hand gives 0, a name containing "Pike" gives 2, and anything else gives 1.
-        var l = MyPlayer.instance.items.GetItemInSlot(ItemSlot.RightArm.ToString());
-        if (l == null)
+        var rightArmItem = MyPlayer.instance.items.GetItemInSlot(ItemSlot.RightArm.ToString());
+        if (rightArmItem == null)
             weaponType = 0;
-        else if (l.itemInfo.itemName.Contains("Pike"))
+        else if (rightArmItem.itemInfo.itemName.Contains("Pike"))
             weaponType = 2;
         else
             weaponType = 1;
