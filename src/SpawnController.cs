@@ -163,14 +163,14 @@ public class SpawnController : MonoBehaviour
 
     public List<Vector3> GetObject(string tag)
     {
-        List<Vector3> V3 = new List<Vector3>();
+        List<Vector3> positions = new List<Vector3>();
         for (int i = 0; i < objects.Count; i++)
         {
             if (objects[i].tag.CompareTo(tag) == 0)
             {
-                V3.Add(objects[i].transform.position);
+                positions.Add(objects[i].transform.position);
             }
         }
-        return V3;
+        return positions;
     }
 }
