@@ -180,8 +180,8 @@ public class SaveManager : MonoBehaviour
 
         tutorialController.ResetStep();
         TOD_Sky.Instance.Cycle = new TOD_CycleParameters();
-        var comp = FindObjectOfType<TOD_Weather>();
-        comp.Init();
+        var weather = FindObjectOfType<TOD_Weather>();
+        weather.Init();
 
         SaveGame();
         cellLoader.UpdateCells();
