@@ -161,7 +161,7 @@ public class SpawnController : MonoBehaviour
         }
     }
 
-    public List<Vector3> GetObject(string tag)
+    public List<Vector3> GetObjectPositions(string tag)
     {
         List<Vector3> positions = new List<Vector3>();
         for (int i = 0; i < objects.Count; i++)

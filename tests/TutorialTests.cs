@@ -18,7 +18,7 @@ public class TutorialTests : GameTest
     {
         int step = Tut.tutorialStep;
         var ucp = UserControlPerson.instance;
-        var target = MyUtils.GetNear(ucp.position, tc.resources.GetObject(tag));
+        var target = MyUtils.GetNear(ucp.position, tc.resources.GetObjectPositions(tag));
         EngineHost.Step(2);
         Assert.True(tc.targetUI.gameObject.activeSelf);
         Assert.Equal(step, Tut.tutorialStep);

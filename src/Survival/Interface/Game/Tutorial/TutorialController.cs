@@ -345,7 +345,7 @@ namespace Survival.Interface.Game.Tutorial
 			Vector3 targetPosition = Vector3.zero;
 			while(true)
 			{
-				List<Vector3> listOtherPoins = resources.GetObject(TargetTag);
+				List<Vector3> listOtherPoins = resources.GetObjectPositions(TargetTag);
 				targetPosition = MyUtils.GetNear(Player.transform.position, listOtherPoins);
 				break;
 			}
