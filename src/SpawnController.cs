@@ -73,7 +73,7 @@ public class SpawnController : MonoBehaviour
 
     protected void HideStatickObject(int id)
     {
-        UniqueObject obj = GetObjectsById(id);
+        UniqueObject obj = GetObjectById(id);
         if (obj)
         {
             obj.Hide();
@@ -82,7 +82,7 @@ public class SpawnController : MonoBehaviour
 
     protected void ShowStatickObject(int id)
     {
-        UniqueObject obj = GetObjectsById(id);
+        UniqueObject obj = GetObjectById(id);
         if (obj)
         {
             obj.Show();
@@ -91,7 +91,7 @@ public class SpawnController : MonoBehaviour
 
     protected void DespawnStatickObject(int id)
     {
-        UniqueObject obj = GetObjectsById(id);
+        UniqueObject obj = GetObjectById(id);
         if (obj)
         {
             obj.DespawnObject();
@@ -100,7 +100,7 @@ public class SpawnController : MonoBehaviour
 
     protected void SpawnStatickObject(int id)
     {
-        UniqueObject obj = GetObjectsById(id);
+        UniqueObject obj = GetObjectById(id);
         if (obj)
         {
             obj.SpawnObject();
@@ -118,7 +118,7 @@ public class SpawnController : MonoBehaviour
 
     public virtual void CheckSpawn() { }
 
-    protected UniqueObject GetObjectsById(int objectUniqueId)
+    protected UniqueObject GetObjectById(int objectUniqueId)
     {
         return objects.Find(r => r != null && r.uniqueId == objectUniqueId);
     }
