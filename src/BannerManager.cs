@@ -44,8 +44,8 @@ public class BannerManager : MonoBehaviour {
                     MyBanner banner = new MyBanner();
                     var bannerinfo = jsonString[MarketID.ToString()][i];
 
-                    string appName = (string)bannerinfo["AppName"];
-                    string appURl = (string)bannerinfo["AppURl"];
+                    string appName = bannerinfo["AppName"];
+                    string appURl = bannerinfo["AppURl"];
 
                     banner.imageURL = MarketSettings.Banners + this.MarketID + "/" + appName + ".png";
                     banner.bannerURL = MarketSettings.GetMarketPrefix(this.MarketID) + appURl;
