@@ -43,8 +43,7 @@ public class ResourceObject : UniqueObject
 
     void SetSliceAmount(float value)
     {
-        Renderer[] renderers = null;
-        renderers = GetComponents<Renderer>();
+        Renderer[] renderers = GetComponents<Renderer>();
         if (renderers != null)
         {
             foreach (Renderer s in renderers)
