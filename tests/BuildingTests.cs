@@ -26,26 +26,6 @@ public class BuildingTests : GameTest
         }
     }
 
-    internal static Vector3 Ground(float x, float z)
-    {
-        return GetSpawnPoint.GetPoint() + new Vector3(x, 0f, z);
-    }
-
-    // Turns the camera to look at p over a few frames, as it moves while it turns, so the ghost follows; returns the ghost.
-    internal static BuildBlock Aim(Vector3 p)
-    {
-        Transform cam = Camera.main.transform;
-        var controller = cam.GetComponent<RootMotion.CameraController>();
-        for (int i = 0; i < 5; i++)
-        {
-            Vector3 look = Quaternion.LookRotation(p - cam.position).eulerAngles;
-            (controller.x, controller.y) = (look.y, look.x);
-            EngineHost.Step();
-        }
-        BuildBlockMoving moving = Object.FindObjectOfType<BuildBlockMoving>();
-        return moving == null ? null : moving.buildBlock;
-    }
-
     BuildBlock Place(string name, Vector3 p)
     {
         panel.SetBuildType(name);

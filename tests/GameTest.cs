@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Survival.Building;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -61,5 +62,25 @@ public abstract class GameTest
             touch.phase = i < 25 ? TouchPhase.Moved : TouchPhase.Ended;
             touch.position += new Vector2(i < 25 ? 4f : 0f, 0f);
         }
+    }
+
+    protected static Vector3 Ground(float x, float z)
+    {
+        return GetSpawnPoint.GetPoint() + new Vector3(x, 0f, z);
+    }
+
+    // Turns the camera to look at p over a few frames, as it moves while it turns, so the ghost follows; returns the ghost.
+    protected static BuildBlock Aim(Vector3 p)
+    {
+        Transform cam = Camera.main.transform;
+        var controller = cam.GetComponent<RootMotion.CameraController>();
+        for (int i = 0; i < 5; i++)
+        {
+            Vector3 look = Quaternion.LookRotation(p - cam.position).eulerAngles;
+            (controller.x, controller.y) = (look.y, look.x);
+            EngineHost.Step();
+        }
+        BuildBlockMoving moving = UnityEngine.Object.FindObjectOfType<BuildBlockMoving>();
+        return moving == null ? null : moving.buildBlock;
     }
 }

@@ -158,7 +158,7 @@ public class LootTests : GameTest
         Start();
         P.AddItem(2000201, 1);
         Object.FindObjectOfType<PanelFastInventorySlot>().panelBuilding.SetBuildType("Chest");
-        BuildingTests.Aim(BuildingTests.Ground(0.5f, -4f));
+        Aim(Ground(0.5f, -4f));
         SpawnBuildingController.instance.buildScript.BtnBuildClick();
         EngineHost.Step();
         var chest = SpawnBuildingController.instance.buildings.Single();

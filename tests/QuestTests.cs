@@ -75,7 +75,7 @@ public class QuestTests : GameTest
         // The view aims at a wolf 8 m ahead, away from the altar; the fireball leaves the hand that way.
         var wolf = Object.FindObjectsOfType<AnimalObject>().First(a => a.name == "Wolf").transform;
         wolf.position = UserControlPerson.instance.position - new Vector3(0f, 0f, 8f);
-        BuildingTests.Aim(wolf.position + Vector3.up * 0.8f);
+        Aim(wolf.position + Vector3.up * 0.8f);
         EngineHost.Run(0.2f);
         Assert.True(fireball.gameObject.activeSelf);
         Assert.InRange(MyPlayer.instance.stats.GetStatValue(StatEnum.ENERGY), 850f, 860f);

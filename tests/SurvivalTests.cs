@@ -295,7 +295,7 @@ public class SurvivalTests : GameTest
 
     static void Tap(Transform target)
     {
-        BuildingTests.Aim(target.position);
+        Aim(target.position);
         Panel.OnPointerDown(new PointerEventData { position = new Vector2(Screen.width / 2f, Screen.height / 2f) });
     }
 }

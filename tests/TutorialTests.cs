@@ -30,7 +30,7 @@ public class TutorialTests : GameTest
         Assert.Equal(step + 1, Tut.tutorialStep);
         // A tap on the target selects it, each further tap acts on it.
         Vector3 aim = target + Vector3.up * 0.9f;
-        BuildingTests.Aim(aim);
+        Aim(aim);
         var tap = new PointerEventData { position = Camera.main.WorldToScreenPoint(aim) };
         var interaction = Object.FindObjectOfType<PanelInteraction>();
         for (int i = 0; i < 10 && Tut.tutorialStep == step + 1; i++)
